@@ -1,0 +1,130 @@
+// Stand-in for the Unity engine: Component, Behaviour and MonoBehaviour with its coroutines.
+using System.Collections;
+
+namespace UnityEngine
+{
+    public class Component : Object
+    {
+        public GameObject gameObject { get; internal set; }
+
+        public Transform transform
+        {
+            get { return gameObject.transform; }
+        }
+
+        public override string name
+        {
+            get { return gameObject.name; }
+            set { gameObject.name = value; }
+        }
+
+        public string tag
+        {
+            get { return gameObject.tag; }
+            set { gameObject.tag = value; }
+        }
+
+        /// <summary>Called by the engine once a frame, after LateUpdate, while active (and enabled).</summary>
+        internal virtual void EngineUpdate()
+        {
+        }
+
+        public T GetComponent<T>()
+        {
+            return gameObject.GetComponent<T>();
+        }
+
+        public T[] GetComponents<T>()
+        {
+            return gameObject.GetComponents<T>();
+        }
+
+        public T GetComponentInChildren<T>(bool includeInactive = false)
+        {
+            return gameObject.GetComponentInChildren<T>(includeInactive);
+        }
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        {
+            return gameObject.GetComponentsInChildren<T>(includeInactive);
+        }
+
+        public T GetComponentInParent<T>()
+        {
+            return gameObject.GetComponentInParent<T>();
+        }
+
+        public T[] GetComponentsInParent<T>(bool includeInactive = false)
+        {
+            return gameObject.GetComponentsInParent<T>(includeInactive);
+        }
+
+        public bool CompareTag(string otherTag)
+        {
+            return gameObject.CompareTag(otherTag);
+        }
+
+        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        {
+            gameObject.SendMessage(methodName, value, options);
+        }
+
+        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        {
+            gameObject.SendMessageUpwards(methodName, value, options);
+        }
+    }
+
+    public class Behaviour : Component
+    {
+        bool isEnabled = true;
+
+        public bool enabled
+        {
+            get { return isEnabled; }
+            set
+            {
+                if (isEnabled == value)
+                {
+                    return;
+                }
+                isEnabled = value;
+                if (this is MonoBehaviour mb && mb.awoken && gameObject.activeInHierarchy && !EngineHost.Suspended)
+                {
+                    EngineHost.Send(mb, value ? "OnEnable" : "OnDisable");
+                }
+            }
+        }
+
+        public bool isActiveAndEnabled
+        {
+            get { return isEnabled && gameObject.activeInHierarchy; }
+        }
+    }
+
+    public class MonoBehaviour : Behaviour
+    {
+        internal bool awoken;
+        internal bool started;
+
+        /// <summary>Runs the routine up to its first yield now; the engine resumes it each frame.</summary>
+        public Coroutine StartCoroutine(IEnumerator routine)
+        {
+            var c = new Coroutine(this, routine);
+            EngineHost.coroutines.Add(c);
+            c.Resume();
+            return c;
+        }
+
+        public void StopAllCoroutines()
+        {
+            foreach (Coroutine c in EngineHost.coroutines)
+            {
+                if (c.owner == this)
+                {
+                    c.done = true;
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,22 @@
+// Stand-in for the Unity engine: Debug.
+namespace UnityEngine
+{
+    /// <summary>Writes through the host's log.</summary>
+    public static class Debug
+    {
+        public static void Log(object message)
+        {
+            EngineHost.Log?.Invoke(message == null ? "Null" : message.ToString());
+        }
+
+        public static void LogWarning(object message)
+        {
+            Log("Warning: " + (message == null ? "Null" : message.ToString()));
+        }
+
+        public static void LogError(object message)
+        {
+            Log("Error: " + (message == null ? "Null" : message.ToString()));
+        }
+    }
+}
