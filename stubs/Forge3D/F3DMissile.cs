@@ -1,0 +1,39 @@
+// Stand-in for Forge3D: F3DMissile, which flies forward, a guided one turning toward its target.
+using UnityEngine;
+
+public class F3DMissile : MonoBehaviour
+{
+    public enum MissileType { Unguided, Guided, Predictive }
+
+    public MissileType missileType;
+    public Transform target;
+    public float speed = 60f;
+    // Degrees per second.
+    public float turnRate = 120f;
+    public float damage = 50f;
+    public float lifeTime = 6f;
+    // All layers but UI (5).
+    public int layerMask = ~(1 << 5);
+
+    float age;
+
+    void OnEnable()
+    {
+        age = 0f;
+    }
+
+    void Update()
+    {
+        // Predictive steers as Guided does.
+        if (missileType != MissileType.Unguided && target != null && target.gameObject.activeInHierarchy)
+        {
+            Vector3 toTarget = target.position - transform.position;
+            if (toTarget.sqrMagnitude > 0f)
+            {
+                Quaternion look = Quaternion.LookRotation(toTarget);
+                transform.rotation = Quaternion.RotateTowards(transform.rotation, look, turnRate * Time.deltaTime);
+            }
+        }
+        F3DProjectile.Fly(transform, speed, damage, layerMask, lifeTime, ref age);
+    }
+}
