@@ -9,6 +9,7 @@ public class ControlCursor : MonoBehaviour {
 	private float multPausa = 1f;
 	private bool opcionEscogida;
 	private Transform cTransform;
+	private MenuButton botonActual;
 
 	void Start () {
 		cTransform = transform;
@@ -32,12 +33,20 @@ public class ControlCursor : MonoBehaviour {
 
 	void Update () {
 		RaycastHit hit;
+		MenuButton boton = null;
 		// Follows the point the camera looks at within 100 units. With no hit, the cursor stays
 		// where it is.
 		if (Physics.Raycast (Camera.main.transform.position, 
 			Camera.main.transform.forward, out hit, 100f, 32)) {
 			// Cursor moviéndose
 			cTransform.position = Vector3.Lerp (cTransform.position, hit.point, multPausa*Time.deltaTime*15f);
+			boton = hit.collider.GetComponent<MenuButton> ();
+		}
+		// Tells a button once when the gaze enters it and once when it leaves.
+		if (boton != botonActual) {
+			if (botonActual != null) botonActual.OnCursorExit ();
+			if (boton != null) boton.OnCursorStay ();
+			botonActual = boton;
 		}
 	}
 }
