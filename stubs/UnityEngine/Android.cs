@@ -33,13 +33,13 @@ namespace UnityEngine
                     return (T)(object)File.Exists(value);
                 case "android.content.Intent.setAction":
                     action = (string)args[0];
-                    break;
+                    return (T)(object)this;
                 case "android.content.Intent.setType":
                     type = (string)args[0];
-                    break;
+                    return (T)(object)this;
                 case "android.content.Intent.putExtra":
                     extras[(string)args[0]] = args[1];
-                    break;
+                    return (T)(object)this;
                 case "android.app.Activity.startActivity":
                     var intent = (AndroidJavaObject)args[0];
                     string text = "startActivity: " + intent.action + " " + intent.type;
@@ -49,30 +49,28 @@ namespace UnityEngine
                     }
                     Debug.Log(text);
                     return default;
-                default:
-                    throw Unknown(methodName);
             }
-            return (T)(object)this; // the Intent's setters return the intent
+            throw Unknown(methodName);
         }
 
         public T CallStatic<T>(string methodName, params object[] args)
         {
-            if (className + "." + methodName != "android.net.Uri.fromFile")
+            if (className + "." + methodName == "android.net.Uri.fromFile")
             {
-                throw Unknown(methodName);
+                return (T)(object)new AndroidJavaObject("android.net.Uri", "file://" + args[0]);
             }
-            return (T)(object)new AndroidJavaObject("android.net.Uri", "file://" + args[0]);
+            throw Unknown(methodName);
         }
 
+        /// <summary>Intent.ACTION_SEND and EXTRA_* hold Android's values.</summary>
         public T GetStatic<T>(string fieldName)
         {
-            if (className == "com.unity3d.player.UnityPlayer" && fieldName == "currentActivity")
+            switch (className + "." + fieldName)
             {
-                return (T)(object)new AndroidJavaObject("android.app.Activity");
-            }
-            if (className == "android.content.Intent" && fieldName == "ACTION_SEND")
-            {
-                return (T)(object)"android.intent.action.SEND";
+                case "com.unity3d.player.UnityPlayer.currentActivity":
+                    return (T)(object)new AndroidJavaObject("android.app.Activity");
+                case "android.content.Intent.ACTION_SEND":
+                    return (T)(object)"android.intent.action.SEND";
             }
             if (className == "android.content.Intent" && fieldName.StartsWith("EXTRA_"))
             {

@@ -22,7 +22,7 @@ namespace UnityEngine
     }
 
     /// <summary>A script on an animator state; no state machine runs here.</summary>
-    public abstract class StateMachineBehaviour
+    public abstract class StateMachineBehaviour : Object
     {
     }
 }

@@ -5,7 +5,7 @@ namespace UnityEngine
 {
     public static class Application
     {
-        public static int targetFrameRate { get; set; } = -1;
+        public static int targetFrameRate = -1;
 
         /// <summary>There is no splash screen here.</summary>
         public static bool isShowingSplashScreen => false;
@@ -21,16 +21,10 @@ namespace UnityEngine
         }
 
         /// <summary>Ends the host's loop.</summary>
-        public static void Quit()
-        {
-            EngineHost.Quit();
-        }
+        public static void Quit() => EngineHost.Quit();
 
         /// <summary>No browser or store here: the address is printed.</summary>
-        public static void OpenURL(string url)
-        {
-            Debug.Log("OpenURL: " + url);
-        }
+        public static void OpenURL(string url) => Debug.Log("OpenURL: " + url);
     }
 
     public enum CursorLockMode
@@ -41,6 +35,6 @@ namespace UnityEngine
 
     public static class Cursor
     {
-        public static CursorLockMode lockState { get; set; }
+        public static CursorLockMode lockState;
     }
 }

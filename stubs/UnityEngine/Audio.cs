@@ -6,16 +6,13 @@ namespace UnityEngine
     /// <summary>A clip with no sound data: its length is what matters here.</summary>
     public class AudioClip : Object
     {
-        public int samples;
-        public int channels;
-        public int frequency;
+        public int samples { get; private set; }
+        public int frequency { get; private set; }
 
         public float length => frequency > 0 ? (float)samples / frequency : 0f;
 
-        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
-        {
-            return new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency };
-        }
+        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) =>
+            new AudioClip { name = name, samples = lengthSamples, frequency = frequency };
     }
 
     /// <summary>Silent playback: the time runs, and stops at the clip's end (unless loop) or at the scheduled end.</summary>
@@ -43,33 +40,21 @@ namespace UnityEngine
             time = 0f;
         }
 
-        public void SetScheduledEndTime(double dspTime)
-        {
-            scheduledEnd = dspTime;
-        }
+        public void SetScheduledEndTime(double dspTime) => scheduledEnd = dspTime;
 
         internal override void EngineUpdate()
         {
-            if (!playing)
+            if (playing)
             {
-                return;
-            }
-            if (AudioSettings.dspTime >= scheduledEnd)
-            {
-                Stop();
-                return;
-            }
-            time += Time.deltaTime;
-            float length = clip != null ? clip.length : 0f;
-            if (time >= length)
-            {
-                if (loop && length > 0f)
-                {
-                    time %= length;
-                }
-                else
+                time += Time.unscaledDeltaTime;
+                float length = clip != null ? clip.length : 0f;
+                if (AudioSettings.dspTime >= scheduledEnd || (time >= length && !(loop && length > 0f)))
                 {
                     Stop();
+                }
+                else if (time >= length)
+                {
+                    time %= length;
                 }
             }
         }

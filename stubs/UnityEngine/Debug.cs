@@ -4,19 +4,10 @@ namespace UnityEngine
     /// <summary>Writes through the host's log.</summary>
     public static class Debug
     {
-        public static void Log(object message)
-        {
-            EngineHost.Log?.Invoke(message == null ? "Null" : message.ToString());
-        }
+        public static void Log(object message) => EngineHost.Log?.Invoke(message?.ToString() ?? "Null");
 
-        public static void LogWarning(object message)
-        {
-            Log("Warning: " + (message == null ? "Null" : message.ToString()));
-        }
+        public static void LogWarning(object message) => Log("Warning: " + (message ?? "Null"));
 
-        public static void LogError(object message)
-        {
-            Log("Error: " + (message == null ? "Null" : message.ToString()));
-        }
+        public static void LogError(object message) => Log("Error: " + (message ?? "Null"));
     }
 }

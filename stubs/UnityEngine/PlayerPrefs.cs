@@ -6,8 +6,8 @@ using System.Linq;
 namespace UnityEngine
 {
     /// <summary>
-    /// Integer settings kept in a "key=value" text file under Application.persistentDataPath,
-    /// written on each change; read again when that folder changes.
+    /// Integers kept as "key=value" lines in a file under Application.persistentDataPath, written
+    /// on each change and read again when that folder changes.
     /// </summary>
     public static class PlayerPrefs
     {
@@ -20,41 +20,24 @@ namespace UnityEngine
         {
             get
             {
-                string path = FilePath;
-                if (values == null || path != loadedFrom)
+                if (values == null || FilePath != loadedFrom)
                 {
-                    values = new Dictionary<string, int>();
-                    loadedFrom = path;
-                    if (File.Exists(path))
-                    {
-                        foreach (string line in File.ReadAllLines(path))
-                        {
-                            int eq = line.LastIndexOf('=');
-                            if (eq > 0 && int.TryParse(line.Substring(eq + 1), out int v))
-                            {
-                                values[line.Substring(0, eq)] = v;
-                            }
-                        }
-                    }
+                    loadedFrom = FilePath;
+                    values = !File.Exists(loadedFrom) ? new Dictionary<string, int>() : File.ReadAllLines(loadedFrom)
+                        .Select(line => line.Split('=')).ToDictionary(pair => pair[0], pair => int.Parse(pair[1]));
                 }
                 return values;
             }
         }
 
-        public static int GetInt(string key, int defaultValue = 0)
-        {
-            return Values.TryGetValue(key, out int v) ? v : defaultValue;
-        }
+        public static int GetInt(string key, int defaultValue = 0) => Values.TryGetValue(key, out int v) ? v : defaultValue;
+
+        public static bool HasKey(string key) => Values.ContainsKey(key);
 
         public static void SetInt(string key, int value)
         {
             Values[key] = value;
             Save();
-        }
-
-        public static bool HasKey(string key)
-        {
-            return Values.ContainsKey(key);
         }
 
         public static void DeleteAll()
@@ -63,9 +46,6 @@ namespace UnityEngine
             Save();
         }
 
-        public static void Save()
-        {
-            File.WriteAllLines(FilePath, Values.Select(pair => pair.Key + "=" + pair.Value));
-        }
+        public static void Save() => File.WriteAllLines(FilePath, Values.Select(pair => pair.Key + "=" + pair.Value));
     }
 }

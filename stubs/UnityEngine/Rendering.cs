@@ -20,11 +20,7 @@ namespace UnityEngine
             floats = new Dictionary<string, float>(source.floats);
         }
 
-        public Color color
-        {
-            get => GetColor("_Color");
-            set => SetColor("_Color", value);
-        }
+        public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
 
         public Color GetColor(string name) => colors.TryGetValue(name, out Color c) ? c : Color.clear;
 
@@ -37,15 +33,9 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        [SerializeField] bool m_Enabled = true;
-        [SerializeField] Material m_Material;
-        [NonSerialized] bool instanced; // a copy gets its own copy on first read
-
-        public bool enabled
-        {
-            get => m_Enabled;
-            set => m_Enabled = value;
-        }
+        public bool enabled = true;
+        Material m_Material;
+        [NonSerialized] bool instanced; // a copied renderer makes its own copy on first read
 
         public Material sharedMaterial
         {
@@ -57,7 +47,7 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>As Unity: the first read swaps in a copy of the shared material for this renderer only.</summary>
+        /// <summary>As Unity: the first read swaps in a copy of the shared material, for this renderer only.</summary>
         public Material material
         {
             get
@@ -100,7 +90,7 @@ namespace UnityEngine
 
     public static class RenderSettings
     {
-        public static Material skybox { get; set; }
+        public static Material skybox;
     }
 
     /// <summary>No renderer here, so nothing to warm.</summary>
@@ -108,9 +98,6 @@ namespace UnityEngine
     {
         public bool isWarmedUp { get; private set; }
 
-        public void WarmUp()
-        {
-            isWarmedUp = true;
-        }
+        public void WarmUp() => isWarmedUp = true;
     }
 }

@@ -10,21 +10,7 @@ namespace UnityEngine
     /// <summary>RGBA pixels, row 0 at the bottom as in Unity.</summary>
     public class Texture2D : Object
     {
-        static readonly uint[] crcTable = new uint[256];
         readonly Color[] pixels;
-
-        static Texture2D()
-        {
-            for (uint n = 0; n < 256; n++)
-            {
-                uint c = n;
-                for (int k = 0; k < 8; k++)
-                {
-                    c = (c & 1) != 0 ? 0xEDB88320u ^ (c >> 1) : c >> 1;
-                }
-                crcTable[n] = c;
-            }
-        }
 
         public Texture2D(int width, int height)
         {
@@ -90,7 +76,11 @@ namespace UnityEngine
             uint crc = 0xFFFFFFFFu;
             for (int i = 4; i < data.Length + 8; i++)
             {
-                crc = crcTable[(crc ^ chunk[i]) & 0xFF] ^ (crc >> 8);
+                crc ^= chunk[i];
+                for (int k = 0; k < 8; k++)
+                {
+                    crc = (crc >> 1) ^ ((crc & 1) != 0 ? 0xEDB88320u : 0u);
+                }
             }
             BinaryPrimitives.WriteUInt32BigEndian(chunk.AsSpan(data.Length + 8), ~crc);
             s.Write(chunk);

@@ -18,11 +18,7 @@ namespace UnityEngine
     public class RectTransform : Transform
     {
         /// <summary>Anchors and pivot centred: the local position.</summary>
-        public Vector3 anchoredPosition3D
-        {
-            get => localPosition;
-            set => localPosition = value;
-        }
+        public Vector3 anchoredPosition3D { get => localPosition; set => localPosition = value; }
     }
 }
 
@@ -34,86 +30,52 @@ namespace UnityEngine.UI
     {
         static Material defaultMaterial;
 
-        [SerializeField] Color m_Color = Color.white;
-        [SerializeField] Material m_Material;
-        [NonSerialized] CanvasRenderer canvasRendererComp;
+        public Color color = Color.white;
+        Material m_Material;
         [NonSerialized] float fadeFrom, fadeTo, fadeDuration, fadeElapsed;
         [NonSerialized] bool fading, fadeUnscaled;
 
-        public virtual Color color
-        {
-            get => m_Color;
-            set => m_Color = value;
-        }
-
         /// <summary>The material set, or one default shared by every graphic (no copy).</summary>
-        public virtual Material material
-        {
-            get => m_Material ?? (defaultMaterial ??= new Material());
-            set => m_Material = value;
-        }
+        public Material material { get => m_Material ?? (defaultMaterial ??= new Material()); set => m_Material = value; }
 
-        public CanvasRenderer canvasRenderer
-        {
-            get
-            {
-                if (canvasRendererComp == null)
-                {
-                    canvasRendererComp = GetComponent<CanvasRenderer>() ?? gameObject.AddComponent<CanvasRenderer>();
-                }
-                return canvasRendererComp;
-            }
-        }
+        public CanvasRenderer canvasRenderer => GetComponent<CanvasRenderer>() ?? gameObject.AddComponent<CanvasRenderer>();
 
-        /// <summary>Tweens the canvas renderer's alpha to alpha over duration seconds (0: at once).</summary>
+        /// <summary>Tweens the canvas renderer's alpha over duration seconds (0: at once).</summary>
         public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale)
         {
-            fading = false;
-            if (duration <= 0f)
-            {
-                canvasRenderer.SetAlpha(alpha);
-                return;
-            }
             fadeFrom = canvasRenderer.GetAlpha();
             fadeTo = alpha;
             fadeDuration = duration;
             fadeElapsed = 0f;
             fadeUnscaled = ignoreTimeScale;
             fading = true;
+            if (duration <= 0f)
+            {
+                EngineUpdate();
+            }
         }
 
         internal override void EngineUpdate()
         {
-            if (!fading)
+            if (fading)
             {
-                return;
+                fadeElapsed += fadeUnscaled ? Time.unscaledDeltaTime : Time.deltaTime;
+                float t = fadeDuration > 0f ? Mathf.Clamp01(fadeElapsed / fadeDuration) : 1f;
+                canvasRenderer.SetAlpha(Mathf.Lerp(fadeFrom, fadeTo, t));
+                fading = t < 1f;
             }
-            fadeElapsed += fadeUnscaled ? Time.unscaledDeltaTime : Time.deltaTime;
-            float t = Mathf.Clamp01(fadeElapsed / fadeDuration);
-            canvasRenderer.SetAlpha(Mathf.Lerp(fadeFrom, fadeTo, t));
-            fading = t < 1f;
         }
     }
 
     public class Image : Graphic
     {
-        [SerializeField] float m_FillAmount = 1f;
+        float m_FillAmount = 1f;
 
-        public float fillAmount
-        {
-            get => m_FillAmount;
-            set => m_FillAmount = Mathf.Clamp01(value);
-        }
+        public float fillAmount { get => m_FillAmount; set => m_FillAmount = Mathf.Clamp01(value); }
     }
 
     public class Text : Graphic
     {
-        [SerializeField] string m_Text = "";
-
-        public virtual string text
-        {
-            get => m_Text;
-            set => m_Text = value;
-        }
+        public string text = "";
     }
 }
