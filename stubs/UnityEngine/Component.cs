@@ -6,22 +6,13 @@ namespace UnityEngine
     public class Component : Object
     {
         public GameObject gameObject { get; internal set; }
-
-        public Transform transform
-        {
-            get { return gameObject.transform; }
-        }
+        public Transform transform => gameObject.transform;
+        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
 
         public override string name
         {
-            get { return gameObject.name; }
-            set { gameObject.name = value; }
-        }
-
-        public string tag
-        {
-            get { return gameObject.tag; }
-            set { gameObject.tag = value; }
+            get => gameObject.name;
+            set => gameObject.name = value;
         }
 
         /// <summary>Called by the engine once a frame, after LateUpdate, while active (and enabled).</summary>
@@ -29,45 +20,13 @@ namespace UnityEngine
         {
         }
 
-        public T GetComponent<T>()
-        {
-            return gameObject.GetComponent<T>();
-        }
-
-        public T[] GetComponents<T>()
-        {
-            return gameObject.GetComponents<T>();
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            return gameObject.GetComponentInChildren<T>(includeInactive);
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-        {
-            return gameObject.GetComponentsInChildren<T>(includeInactive);
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            return gameObject.GetComponentInParent<T>();
-        }
-
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            return gameObject.GetComponentsInParent<T>(includeInactive);
-        }
-
-        public bool CompareTag(string otherTag)
-        {
-            return gameObject.CompareTag(otherTag);
-        }
-
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            gameObject.SendMessage(methodName, value, options);
-        }
+        public T GetComponent<T>() => gameObject.GetComponent<T>();
+        public T[] GetComponents<T>() => gameObject.GetComponents<T>();
+        public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
+        public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
+        public T[] GetComponentsInParent<T>(bool includeInactive = false) => gameObject.GetComponentsInParent<T>(includeInactive);
+        public bool CompareTag(string otherTag) => gameObject.CompareTag(otherTag);
 
         public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
@@ -81,7 +40,7 @@ namespace UnityEngine
 
         public bool enabled
         {
-            get { return isEnabled; }
+            get => isEnabled;
             set
             {
                 if (isEnabled == value)
@@ -94,11 +53,6 @@ namespace UnityEngine
                     EngineHost.Send(mb, value ? "OnEnable" : "OnDisable");
                 }
             }
-        }
-
-        public bool isActiveAndEnabled
-        {
-            get { return isEnabled && gameObject.activeInHierarchy; }
         }
     }
 
@@ -116,15 +70,6 @@ namespace UnityEngine
             return c;
         }
 
-        public void StopAllCoroutines()
-        {
-            foreach (Coroutine c in EngineHost.coroutines)
-            {
-                if (c.owner == this)
-                {
-                    c.done = true;
-                }
-            }
-        }
+        public void StopAllCoroutines() => EngineHost.coroutines.FindAll(c => c.owner == this).ForEach(c => c.done = true);
     }
 }

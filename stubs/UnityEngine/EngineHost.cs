@@ -23,7 +23,6 @@ namespace UnityEngine
 
         static readonly Dictionary<int, (string name, Action build)> scenes = new Dictionary<int, (string, Action)>();
         static readonly List<GameObject> objects = new List<GameObject>();
-        static readonly List<(GameObject go, float time)> toDestroy = new List<(GameObject, float)>();
         static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<AsyncOperation> loads = new List<AsyncOperation>();
@@ -32,26 +31,17 @@ namespace UnityEngine
         static int suspended;
         static float fixedClock;
 
-        internal static bool Suspended
-        {
-            get { return suspended > 0; }
-        }
+        internal static bool Suspended => suspended > 0;
 
-        public static void RegisterScene(int index, string name, Action build)
-        {
-            scenes[index] = (name, build);
-        }
+        public static void RegisterScene(int index, string name, Action build) => scenes[index] = (name, build);
 
         /// <summary>Inside a frame the scene changes at its end; from the host, at once.</summary>
         public static void LoadScene(int index)
         {
-            if (inFrame)
+            pendingScene = index;
+            if (!inFrame)
             {
-                pendingScene = index;
-            }
-            else
-            {
-                LoadNow(index);
+                LoadPending();
             }
         }
 
@@ -75,21 +65,16 @@ namespace UnityEngine
             }
         }
 
-        public static void Run(float seconds)
-        {
-            Step((int)Math.Round(seconds / FrameTime));
-        }
+        public static void Run(float seconds) => Step((int)Math.Round(seconds / FrameTime));
 
         /// <summary>Empties the world and the clocks, for a new run.</summary>
         public static void Reset()
         {
             Clear();
             scenes.Clear();
-            Time.time = Time.deltaTime = Time.unscaledDeltaTime = Time.unscaledTime = Time.realtimeSinceStartup = 0f;
+            Time.time = Time.deltaTime = Time.unscaledDeltaTime = Time.realtimeSinceStartup = fixedClock = 0f;
             Time.frameCount = 0;
             Time.timeScale = 1f;
-            Time.fixedDeltaTime = 0.02f;
-            fixedClock = 0f;
             Input.held.Clear();
             Input.previous.Clear();
             HeadRotation = Quaternion.identity;
@@ -98,10 +83,7 @@ namespace UnityEngine
             SceneName = null;
         }
 
-        internal static void Quit()
-        {
-            QuitRequested = true;
-        }
+        internal static void Quit() => QuitRequested = true;
 
         internal static IDisposable Suspend()
         {
@@ -111,26 +93,11 @@ namespace UnityEngine
 
         sealed class Resumer : IDisposable
         {
-            public void Dispose()
-            {
-                suspended--;
-            }
+            public void Dispose() => suspended--;
         }
 
-        internal static void Register(GameObject go)
-        {
-            objects.Add(go);
-        }
-
-        internal static IEnumerable<GameObject> Objects()
-        {
-            return objects.Where(go => !go.destroyed).ToArray();
-        }
-
-        internal static void DestroyLater(GameObject go, float delay)
-        {
-            toDestroy.Add((go, Time.time + delay));
-        }
+        internal static void Register(GameObject go) => objects.Add(go);
+        internal static GameObject[] Objects() => objects.ToArray();
 
         static void Clear()
         {
@@ -140,15 +107,15 @@ namespace UnityEngine
                 go.components.ForEach(c => c.destroyed = true);
             }
             objects.Clear();
-            toDestroy.Clear();
             coroutines.Clear();
             loads.Clear();
             Physics.contacts.Clear();
-            pendingScene = -1;
         }
 
-        static void LoadNow(int index)
+        static void LoadPending()
         {
+            int index = pendingScene;
+            pendingScene = -1;
             Clear();
             SceneIndex = index;
             SceneName = scenes[index].name;
@@ -159,13 +126,11 @@ namespace UnityEngine
             Refresh(objects);
         }
 
-        static List<GameObject> Subtree(GameObject root)
+        /// <summary>The object and everything under it, depth first.</summary>
+        internal static List<GameObject> Subtree(GameObject root)
         {
             var list = new List<GameObject> { root };
-            for (int i = 0; i < list.Count; i++)
-            {
-                list.AddRange(list[i].transform.children.Select(c => c.gameObject));
-            }
+            root.transform.children.ForEach(c => list.AddRange(Subtree(c.gameObject)));
             return list;
         }
 
@@ -236,20 +201,15 @@ namespace UnityEngine
         }
 
         /// <summary>Calls a message method if the script has one; an exception is logged, as the engine does.</summary>
-        internal static bool Send(MonoBehaviour mb, string name, object arg = null, bool withArg = false)
+        internal static bool Send(MonoBehaviour mb, string name, object arg = null)
         {
             MethodInfo m = FindMessage(mb.GetType(), name);
             if (m == null)
             {
                 return false;
             }
-            ParameterInfo[] ps = m.GetParameters();
-            object[] args = null;
-            if (ps.Length == 1)
-            {
-                Type p = ps[0].ParameterType;
-                args = new[] { arg is IConvertible && !p.IsInstanceOfType(arg) ? Convert.ChangeType(arg, p) : arg };
-            }
+            Type p = m.GetParameters().FirstOrDefault()?.ParameterType;
+            object[] args = p == null ? null : new[] { arg is IConvertible && !p.IsInstanceOfType(arg) ? Convert.ChangeType(arg, p) : arg };
             Run(mb, () => m.Invoke(mb, args));
             return true;
         }
@@ -263,29 +223,18 @@ namespace UnityEngine
             }
             catch (Exception e)
             {
-                Exception inner = e is TargetInvocationException && e.InnerException != null ? e.InnerException : e;
-                Log("Exception in " + context + ": " + inner);
+                Log("Exception in " + context + ": " + (e is TargetInvocationException ? e.InnerException : e));
                 return false;
             }
         }
 
-        static IEnumerable<MonoBehaviour> Live(bool startedOnly)
-        {
-            foreach (GameObject go in objects.ToArray())
-            {
-                foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToArray())
-                {
-                    if (go.live && !mb.destroyed && mb.enabled && (mb.started || !startedOnly))
-                    {
-                        yield return mb;
-                    }
-                }
-            }
-        }
+        static IEnumerable<T> Live<T>() where T : Component =>
+            Objects().Where(go => go.live).SelectMany(go => go.GetComponents<T>())
+                .Where(c => c.gameObject.live && !c.destroyed && (!(c is Behaviour b) || b.enabled));
 
         static void Broadcast(string message)
         {
-            foreach (MonoBehaviour mb in Live(true))
+            foreach (MonoBehaviour mb in Live<MonoBehaviour>().Where(mb => mb.started))
             {
                 Send(mb, message);
             }
@@ -296,13 +245,12 @@ namespace UnityEngine
             inFrame = true;
             Time.frameCount++;
             Time.unscaledDeltaTime = FrameTime;
-            Time.unscaledTime += FrameTime;
             Time.realtimeSinceStartup += FrameTime;
             float dt = FrameTime * Time.timeScale;
             Time.time += dt;
 
             MonoBehaviour[] starting;
-            while ((starting = Live(false).Where(mb => !mb.started).ToArray()).Length > 0)
+            while ((starting = Live<MonoBehaviour>().Where(mb => !mb.started).ToArray()).Length > 0)
             {
                 foreach (MonoBehaviour mb in starting)
                 {
@@ -320,26 +268,18 @@ namespace UnityEngine
             Time.deltaTime = dt;
 
             Broadcast("Update");
-            foreach (Coroutine c in coroutines.ToArray())
+            foreach (Coroutine c in coroutines.ToArray().Where(c => !c.done && c.Ready()))
             {
-                if (!c.done && c.Ready())
-                {
-                    c.Resume();
-                }
+                c.Resume();
             }
             coroutines.RemoveAll(c => c.done);
             Broadcast("LateUpdate");
-            foreach (GameObject go in objects.ToArray())
+            foreach (Component c in Live<Component>())
             {
-                foreach (Component c in go.components.ToArray())
-                {
-                    if (go.live && !c.destroyed && (!(c is Behaviour b) || b.enabled))
-                    {
-                        Run(c, c.EngineUpdate);
-                    }
-                }
+                Run(c, c.EngineUpdate);
             }
 
+            // An asynchronous load takes about half a second, and holds at 0.9 until it may activate.
             foreach (AsyncOperation op in loads.ToArray())
             {
                 op.progress = Math.Min(0.9f, op.progress + FrameTime * 1.8f);
@@ -352,42 +292,12 @@ namespace UnityEngine
                 }
             }
 
-            foreach (var item in toDestroy.Where(d => d.time <= Time.time).ToArray())
-            {
-                toDestroy.Remove(item);
-                Kill(item.go);
-            }
-
             Input.previous.Clear();
             Input.previous.UnionWith(Input.held);
             inFrame = false;
             if (pendingScene >= 0)
             {
-                LoadNow(pendingScene);
-            }
-        }
-
-        static void Kill(GameObject root)
-        {
-            List<GameObject> tree = Subtree(root);
-            root.transform.parentTransform?.children.Remove(root.transform);
-            root.transform.parentTransform = null;
-            foreach (GameObject go in tree)
-            {
-                go.destroyed = true;
-            }
-            Refresh(tree);
-            foreach (GameObject go in tree)
-            {
-                foreach (Component c in go.components)
-                {
-                    if (c is MonoBehaviour mb && mb.awoken)
-                    {
-                        Send(mb, "OnDestroy");
-                    }
-                    c.destroyed = true;
-                }
-                objects.Remove(go);
+                LoadPending();
             }
         }
     }

@@ -14,10 +14,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -26,21 +22,8 @@ namespace UnityEngine
         }
 
         public Transform transform { get; private set; }
-
-        public GameObject gameObject
-        {
-            get { return this; }
-        }
-
-        public bool activeSelf
-        {
-            get { return active; }
-        }
-
-        public bool activeInHierarchy
-        {
-            get { return active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
-        }
+        public bool activeSelf => active;
+        public bool activeInHierarchy => active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
         void Attach(Component c)
         {
@@ -52,10 +35,7 @@ namespace UnityEngine
             components.Add(c);
         }
 
-        public T AddComponent<T>() where T : Component
-        {
-            return (T)AddComponent(typeof(T));
-        }
+        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
         /// <summary>A Transform type replaces the object's Transform (a RectTransform for UI).</summary>
         public Component AddComponent(Type type)
@@ -71,10 +51,7 @@ namespace UnityEngine
                 t.localPosition = old.localPosition;
                 t.localRotation = old.localRotation;
                 t.localScale = old.localScale;
-                foreach (Transform child in old.children.ToArray())
-                {
-                    child.SetParent(t, false);
-                }
+                old.children.ToList().ForEach(child => child.SetParent(t, false));
                 if (old.parentTransform != null)
                 {
                     old.parentTransform.children[old.parentTransform.children.IndexOf(old)] = t;
@@ -82,8 +59,6 @@ namespace UnityEngine
                 }
                 components.Remove(old);
                 Attach(t);
-                components.Remove(t);
-                components.Insert(0, t);
                 return t;
             }
             Attach(c);
@@ -94,30 +69,15 @@ namespace UnityEngine
             return c;
         }
 
-        public T GetComponent<T>()
-        {
-            return components.OfType<T>().FirstOrDefault();
-        }
+        public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
+        public T[] GetComponents<T>() => components.OfType<T>().ToArray();
+        public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
+        public T GetComponentInParent<T>() => GetComponentsInParent<T>().FirstOrDefault();
+        public bool CompareTag(string otherTag) => tag == otherTag;
 
-        public T[] GetComponents<T>()
-        {
-            return components.OfType<T>().ToArray();
-        }
-
-        IEnumerable<GameObject> Tree(bool includeInactive)
-        {
-            if (includeInactive || activeInHierarchy)
-            {
-                yield return this;
-            }
-            foreach (Transform child in transform.children)
-            {
-                foreach (GameObject go in child.gameObject.Tree(includeInactive))
-                {
-                    yield return go;
-                }
-            }
-        }
+        /// <summary>Depth first, this object first; inactive objects only when asked.</summary>
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false) =>
+            EngineHost.Subtree(this).Where(go => includeInactive || go.activeInHierarchy).SelectMany(go => go.GetComponents<T>()).ToArray();
 
         IEnumerable<GameObject> Ancestors()
         {
@@ -127,32 +87,9 @@ namespace UnityEngine
             }
         }
 
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            return GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
-        }
-
-        /// <summary>Depth first, this object first; inactive objects only when asked.</summary>
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-        {
-            return Tree(includeInactive).SelectMany(go => go.components.OfType<T>()).ToArray();
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            return GetComponentsInParent<T>().FirstOrDefault();
-        }
-
-        /// <summary>This object first, then each parent; only active objects.</summary>
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            return Ancestors().Where(go => includeInactive || go.activeInHierarchy).SelectMany(go => go.components.OfType<T>()).ToArray();
-        }
-
-        public bool CompareTag(string otherTag)
-        {
-            return tag == otherTag;
-        }
+        /// <summary>This object first, then each parent; only active objects unless asked.</summary>
+        public T[] GetComponentsInParent<T>(bool includeInactive = false) =>
+            Ancestors().Where(go => includeInactive || go.activeInHierarchy).SelectMany(go => go.GetComponents<T>()).ToArray();
 
         public void SetActive(bool value)
         {
@@ -162,28 +99,13 @@ namespace UnityEngine
             }
         }
 
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            bool received = false;
-            foreach (MonoBehaviour mb in GetComponents<MonoBehaviour>())
-            {
-                received |= EngineHost.Send(mb, methodName, value, true);
-            }
-            if (!received && options == SendMessageOptions.RequireReceiver)
-            {
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
-            }
-        }
-
+        /// <summary>Calls the method on every script of this object and its parents.</summary>
         public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             bool received = false;
-            foreach (GameObject go in Ancestors().ToArray())
+            foreach (MonoBehaviour mb in Ancestors().ToArray().SelectMany(go => go.GetComponents<MonoBehaviour>()))
             {
-                foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
-                {
-                    received |= EngineHost.Send(mb, methodName, value, true);
-                }
+                received |= EngineHost.Send(mb, methodName, value);
             }
             if (!received && options == SendMessageOptions.RequireReceiver)
             {
@@ -191,14 +113,7 @@ namespace UnityEngine
             }
         }
 
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            return FindGameObjectsWithTag(tag).FirstOrDefault();
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            return EngineHost.Objects().Where(go => go.tag == tag && go.activeInHierarchy).ToArray();
-        }
+        public static GameObject FindGameObjectWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
+        public static GameObject[] FindGameObjectsWithTag(string tag) => EngineHost.Objects().Where(go => go.tag == tag && go.activeInHierarchy).ToArray();
     }
 }

@@ -10,94 +10,23 @@ namespace UnityEngine
 {
     public class Object
     {
-        string objectName = "";
         internal bool destroyed;
 
-        public virtual string name
-        {
-            get { return objectName; }
-            set { objectName = value; }
-        }
+        public virtual string name { get; set; } = "";
 
-        static bool IsNull(Object o)
-        {
-            return ReferenceEquals(o, null) || o.destroyed;
-        }
+        static bool IsNull(Object o) => ReferenceEquals(o, null) || o.destroyed;
+        public static bool operator ==(Object a, Object b) => IsNull(a) || IsNull(b) ? IsNull(a) && IsNull(b) : ReferenceEquals(a, b);
+        public static bool operator !=(Object a, Object b) => !(a == b);
+        public static implicit operator bool(Object o) => !IsNull(o);
+        public override bool Equals(object other) => other is Object o ? this == o : other == null && IsNull(this);
+        public override int GetHashCode() => base.GetHashCode();
+        public override string ToString() => name + " (" + GetType().Name + ")";
 
-        public static bool operator ==(Object a, Object b)
-        {
-            if (IsNull(a) || IsNull(b))
-            {
-                return IsNull(a) && IsNull(b);
-            }
-            return ReferenceEquals(a, b);
-        }
+        public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
 
-        public static bool operator !=(Object a, Object b)
-        {
-            return !(a == b);
-        }
-
-        public static implicit operator bool(Object o)
-        {
-            return !IsNull(o);
-        }
-
-        public override bool Equals(object other)
-        {
-            return other is Object o ? this == o : other == null && IsNull(this);
-        }
-
-        public override int GetHashCode()
-        {
-            return base.GetHashCode();
-        }
-
-        public override string ToString()
-        {
-            return name + " (" + GetType().Name + ")";
-        }
-
-        /// <summary>A GameObject goes at the end of the frame (or after t seconds); a component at once.</summary>
-        public static void Destroy(Object obj, float t = 0f)
-        {
-            if (IsNull(obj))
-            {
-                return;
-            }
-            if (obj is GameObject go)
-            {
-                EngineHost.DestroyLater(go, t);
-            }
-            else if (obj is Component c && !(c is Transform))
-            {
-                if (c is MonoBehaviour mb && mb.enabled && c.gameObject.activeInHierarchy)
-                {
-                    EngineHost.Send(mb, "OnDisable");
-                    mb.StopAllCoroutines();
-                }
-                c.gameObject.components.Remove(c);
-                c.destroyed = true;
-            }
-        }
-
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            return FindObjectsOfType<T>().FirstOrDefault();
-        }
-
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            var found = new List<T>();
-            foreach (GameObject go in EngineHost.Objects())
-            {
-                if (go.activeInHierarchy)
-                {
-                    found.AddRange(go is T self ? new[] { self } : go.components.OfType<T>());
-                }
-            }
-            return found.ToArray();
-        }
+        /// <summary>Components on active objects only.</summary>
+        public static T[] FindObjectsOfType<T>() where T : Object =>
+            EngineHost.Objects().Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<T>()).ToArray();
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
@@ -108,10 +37,7 @@ namespace UnityEngine
             });
         }
 
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            return Clone(original, null);
-        }
+        public static T Instantiate<T>(T original) where T : Object => Clone(original, null);
 
         /// <summary>
         /// Copies the GameObject tree of original with new components: public and [SerializeField]
@@ -127,12 +53,9 @@ namespace UnityEngine
             {
                 copy = CloneTree(source, map);
                 copy.SetActive(false);
-                foreach (var pair in map)
+                foreach (var pair in map.Where(p => p.Key is Component).ToList())
                 {
-                    if (pair.Key is Component from)
-                    {
-                        CopyFields(from, (Component)pair.Value, map);
-                    }
+                    CopyFields((Component)pair.Key, (Component)pair.Value, map);
                 }
                 copy.name = source.name + "(Clone)";
                 place?.Invoke(copy);
@@ -207,12 +130,10 @@ namespace UnityEngine
         }
     }
 
-    [AttributeUsage(AttributeTargets.Field)]
     public class SerializeField : Attribute
     {
     }
 
-    [AttributeUsage(AttributeTargets.Field)]
     public class RangeAttribute : Attribute
     {
         public RangeAttribute(float min, float max)
@@ -220,7 +141,6 @@ namespace UnityEngine
         }
     }
 
-    [AttributeUsage(AttributeTargets.Class)]
     public class AddComponentMenu : Attribute
     {
         public AddComponentMenu(string menuName)
@@ -228,15 +148,7 @@ namespace UnityEngine
         }
     }
 
-    public enum Space
-    {
-        World,
-        Self
-    }
+    public enum Space { World, Self }
 
-    public enum SendMessageOptions
-    {
-        RequireReceiver,
-        DontRequireReceiver
-    }
+    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 }

@@ -10,15 +10,8 @@ namespace UnityEngine
     {
         int mask;
 
-        public static implicit operator int(LayerMask m)
-        {
-            return m.mask;
-        }
-
-        public static implicit operator LayerMask(int m)
-        {
-            return new LayerMask { mask = m };
-        }
+        public static implicit operator int(LayerMask m) => m.mask;
+        public static implicit operator LayerMask(int m) => new LayerMask { mask = m };
     }
 
     public class Collider : Component
@@ -26,20 +19,9 @@ namespace UnityEngine
         public bool enabled = true;
         public bool isTrigger;
 
-        public Rigidbody attachedRigidbody
-        {
-            get { return GetComponentInParent<Rigidbody>(); }
-        }
-
-        internal virtual Vector3 Center
-        {
-            get { return transform.position; }
-        }
-
-        internal virtual float Radius
-        {
-            get { return 0f; }
-        }
+        public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
+        internal virtual Vector3 Center => transform.position;
+        internal virtual float Radius => 0f;
     }
 
     public class SphereCollider : Collider
@@ -47,19 +29,8 @@ namespace UnityEngine
         public Vector3 center;
         public float radius = 0.5f;
 
-        internal override Vector3 Center
-        {
-            get { return transform.TransformPoint(center); }
-        }
-
-        internal override float Radius
-        {
-            get
-            {
-                Vector3 s = transform.lossyScale;
-                return radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z)));
-            }
-        }
+        internal override Vector3 Center => transform.TransformPoint(center);
+        internal override float Radius => radius * Mathf.Max(Mathf.Abs(transform.lossyScale.x), Mathf.Max(Mathf.Abs(transform.lossyScale.y), Mathf.Abs(transform.lossyScale.z)));
     }
 
     public struct RaycastHit
@@ -69,25 +40,14 @@ namespace UnityEngine
         public Collider collider;
 
         /// <summary>The Rigidbody's transform where the collider has one, as in Unity.</summary>
-        public Transform transform
-        {
-            get { return collider.attachedRigidbody != null ? collider.attachedRigidbody.transform : collider.transform; }
-        }
+        public Transform transform => collider.attachedRigidbody != null ? collider.attachedRigidbody.transform : collider.transform;
     }
 
     public class Collision
     {
         public Collider collider;
 
-        public Transform transform
-        {
-            get { return collider.transform; }
-        }
-
-        public GameObject gameObject
-        {
-            get { return collider.gameObject; }
-        }
+        public Transform transform => collider.transform;
     }
 
     public class Rigidbody : Component
@@ -98,17 +58,10 @@ namespace UnityEngine
         public float angularDrag = 0.05f;
         public float maxAngularVelocity = 7f;
 
-        public Quaternion rotation
-        {
-            get { return transform.rotation; }
-            set { transform.rotation = value; }
-        }
+        public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
 
         /// <summary>A torque in local axes, for one fixed step, with unit inertia.</summary>
-        public void AddRelativeTorque(Vector3 torque)
-        {
-            angularVelocity += transform.rotation * torque * Time.fixedDeltaTime;
-        }
+        public void AddRelativeTorque(Vector3 torque) => angularVelocity += transform.rotation * torque * Time.fixedDeltaTime;
 
         internal void Integrate(float dt)
         {
@@ -130,41 +83,32 @@ namespace UnityEngine
     {
         internal static readonly HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
 
-        static IEnumerable<Collider> Colliders(int layerMask)
-        {
-            return Object.FindObjectsOfType<Collider>().Where(c => c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0);
-        }
+        static IEnumerable<Collider> Colliders(int layerMask) =>
+            Object.FindObjectsOfType<Collider>().Where(c => c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0);
 
         /// <summary>The nearest collider on the layers of the mask; one that the ray starts inside is not hit.</summary>
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = ~(1 << 2))
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
         {
             hitInfo = default(RaycastHit);
             Vector3 dir = direction.normalized;
-            bool found = false;
             foreach (Collider c in Colliders(layerMask))
             {
                 Vector3 toCenter = c.Center - origin;
-                float r = c.Radius;
+                float r2 = c.Radius * c.Radius;
                 float along = Vector3.Dot(toCenter, dir);
                 float gap2 = toCenter.sqrMagnitude - along * along;
-                if (toCenter.sqrMagnitude <= r * r || along < 0f || gap2 > r * r)
+                float distance = along - Mathf.Sqrt(r2 - gap2);
+                if (toCenter.sqrMagnitude > r2 && along >= 0f && gap2 <= r2 && distance <= maxDistance
+                    && (hitInfo.collider == null || distance < hitInfo.distance))
                 {
-                    continue;
-                }
-                float distance = along - Mathf.Sqrt(r * r - gap2);
-                if (distance <= maxDistance && (!found || distance < hitInfo.distance))
-                {
-                    found = true;
                     hitInfo = new RaycastHit { point = origin + dir * distance, distance = distance, collider = c };
                 }
             }
-            return found;
+            return hitInfo.collider != null;
         }
 
-        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = ~(1 << 2))
-        {
-            return Colliders(layerMask).Where(c => Vector3.Distance(c.Center, position) <= c.Radius + radius).ToArray();
-        }
+        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask) =>
+            Colliders(layerMask).Where(c => Vector3.Distance(c.Center, position) <= c.Radius + radius).ToArray();
 
         /// <summary>
         /// Moves the rigidbodies, then sends OnTriggerEnter (either collider a trigger) or
@@ -186,44 +130,29 @@ namespace UnityEngine
                     Collider a = all[i], b = all[j];
                     Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
                     bool trigger = a.isTrigger || b.isTrigger;
-                    if ((ra == null && rb == null) || ra == rb || Vector3.Distance(a.Center, b.Center) > a.Radius + b.Radius)
-                    {
-                        continue;
-                    }
-                    if (!trigger && (ra == null || ra.isKinematic) && (rb == null || rb.isKinematic))
+                    if (ra == rb || Vector3.Distance(a.Center, b.Center) > a.Radius + b.Radius
+                        || (!trigger && (ra == null || ra.isKinematic) && (rb == null || rb.isKinematic)))
                     {
                         continue;
                     }
                     now.Add((a, b));
-                    if (!contacts.Contains((a, b)))
+                    if (contacts.Add((a, b)))
                     {
                         Touch(a, b, trigger);
                         Touch(b, a, trigger);
                     }
                 }
             }
-            contacts.Clear();
-            contacts.UnionWith(now);
+            contacts.IntersectWith(now);
         }
 
         static void Touch(Collider self, Collider other, bool trigger)
         {
-            var targets = new List<GameObject> { self.gameObject };
             Rigidbody body = self.attachedRigidbody;
-            if (body != null && body.gameObject != self.gameObject)
-            {
-                targets.Add(body.gameObject);
-            }
+            var targets = body != null && body.gameObject != self.gameObject ? new[] { self.gameObject, body.gameObject } : new[] { self.gameObject };
             foreach (MonoBehaviour mb in targets.SelectMany(go => go.GetComponents<MonoBehaviour>()))
             {
-                if (trigger)
-                {
-                    EngineHost.Send(mb, "OnTriggerEnter", other);
-                }
-                else
-                {
-                    EngineHost.Send(mb, "OnCollisionEnter", new Collision { collider = other });
-                }
+                EngineHost.Send(mb, trigger ? "OnTriggerEnter" : "OnCollisionEnter", trigger ? (object)other : new Collision { collider = other });
             }
         }
     }
@@ -240,12 +169,9 @@ namespace UnityEngine
     public static class Physics2D
     {
         /// <summary>Circles in the XY plane that touch the given circle.</summary>
-        public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask)
-        {
-            return Object.FindObjectsOfType<CircleCollider2D>()
-                .Where(c => c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0
-                    && Vector2.Distance(c.transform.position, point) <= c.radius + radius)
+        public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask) =>
+            Object.FindObjectsOfType<CircleCollider2D>()
+                .Where(c => c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0 && Vector2.Distance(c.transform.position, point) <= c.radius + radius)
                 .ToArray();
-        }
     }
 }

@@ -8,11 +8,9 @@ namespace UnityEngine
     {
         public static float timeScale = 1f;
         public static float fixedDeltaTime = 0.02f;
-
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
-        public static float unscaledTime { get; internal set; }
         public static float realtimeSinceStartup { get; internal set; }
         public static int frameCount { get; internal set; }
     }
@@ -25,10 +23,7 @@ namespace UnityEngine
     {
         internal readonly float seconds;
 
-        public WaitForSeconds(float seconds)
-        {
-            this.seconds = seconds;
-        }
+        public WaitForSeconds(float seconds) => this.seconds = seconds;
     }
 
     /// <summary>A running routine: waits one frame on null, scaled seconds on WaitForSeconds, or another coroutine or load to end.</summary>
@@ -39,7 +34,6 @@ namespace UnityEngine
         internal bool done;
         int waitFrame;
         float waitUntil;
-        object waitFor;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
@@ -47,18 +41,12 @@ namespace UnityEngine
             this.routine = routine;
         }
 
-        internal bool Ready()
+        internal bool Ready() => routine.Current switch
         {
-            switch (waitFor)
-            {
-                case Coroutine c:
-                    return c.done;
-                case AsyncOperation a:
-                    return a.isDone;
-                default:
-                    return Time.frameCount > waitFrame && Time.time >= waitUntil;
-            }
-        }
+            Coroutine c => c.done,
+            AsyncOperation a => a.isDone,
+            _ => Time.frameCount > waitFrame && Time.time >= waitUntil,
+        };
 
         internal void Resume()
         {
@@ -67,9 +55,8 @@ namespace UnityEngine
                 done = true;
                 return;
             }
-            waitFor = routine.Current;
             waitFrame = Time.frameCount;
-            waitUntil = waitFor is WaitForSeconds w ? Time.time + w.seconds : 0f;
+            waitUntil = routine.Current is WaitForSeconds w ? Time.time + w.seconds : 0f;
         }
     }
 
@@ -82,13 +69,7 @@ namespace UnityEngine
         public bool allowSceneActivation { get; set; } = true;
     }
 
-    public enum KeyCode
-    {
-        None,
-        Escape,
-        S,
-        W
-    }
+    public enum KeyCode { Escape, S, W }
 
     /// <summary>Keys held by the host; a key is "down" in the first frame it is held.</summary>
     public static class Input
@@ -96,19 +77,7 @@ namespace UnityEngine
         internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
         internal static readonly HashSet<KeyCode> previous = new HashSet<KeyCode>();
 
-        public static bool GetKey(KeyCode key)
-        {
-            return held.Contains(key);
-        }
-
-        public static bool GetKeyDown(KeyCode key)
-        {
-            return held.Contains(key) && !previous.Contains(key);
-        }
-
-        public static bool GetKeyUp(KeyCode key)
-        {
-            return !held.Contains(key) && previous.Contains(key);
-        }
+        public static bool GetKey(KeyCode key) => held.Contains(key);
+        public static bool GetKeyDown(KeyCode key) => held.Contains(key) && !previous.Contains(key);
     }
 }
