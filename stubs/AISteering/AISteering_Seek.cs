@@ -6,9 +6,5 @@ public class AISteering_Seek : MonoBehaviour
     public Transform target;
     public float weighting = 1f;
 
-    // The unit direction toward the target; zero without one.
-    internal Vector3 Steering()
-    {
-        return target == null ? Vector3.zero : (target.position - transform.position).normalized;
-    }
+    internal Vector3 Steering() => target == null ? Vector3.zero : (target.position - transform.position).normalized;
 }

@@ -4,10 +4,8 @@ using UnityEngine;
 public class AISteering_Vehicle : MonoBehaviour
 {
     public float maxSpeed = 20f;
-    // Degrees per second.
-    public float turnRate = 60f;
-    // Kept equal to transform.forward.
-    public Vector3 vehicleForward;
+    public float turnRate = 60f; // degrees per second
+    public Vector3 vehicleForward; // kept equal to transform.forward
 
     AISteering_Seek[] behaviours;
 
@@ -23,10 +21,7 @@ public class AISteering_Vehicle : MonoBehaviour
         Vector3 steering = Vector3.zero;
         foreach (AISteering_Seek b in behaviours)
         {
-            if (b.enabled)
-            {
-                steering += b.Steering() * b.weighting;
-            }
+            if (b.enabled) steering += b.Steering() * b.weighting;
         }
         if (steering.sqrMagnitude > 0f)
         {

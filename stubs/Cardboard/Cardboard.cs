@@ -7,19 +7,12 @@ public class Cardboard : MonoBehaviour
     [SerializeField]
     bool vrModeEnabled = true;
 
-    public bool VRModeEnabled
-    {
-        get { return vrModeEnabled; }
-        set { vrModeEnabled = value; }
-    }
+    public bool VRModeEnabled { get => vrModeEnabled; set => vrModeEnabled = value; }
 
     public event Action OnBackButton;
 
     void Update()
     {
-        if (Input.GetKeyDown(KeyCode.Escape) && OnBackButton != null)
-        {
-            OnBackButton();
-        }
+        if (Input.GetKeyDown(KeyCode.Escape)) OnBackButton?.Invoke();
     }
 }

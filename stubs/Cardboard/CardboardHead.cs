@@ -8,10 +8,6 @@ public class CardboardHead : MonoBehaviour
 
     void LateUpdate()
     {
-        if (target != null)
-        {
-            transform.position = target.position;
-            transform.rotation = target.rotation;
-        }
+        if (target != null) (transform.position, transform.rotation) = (target.position, target.rotation);
     }
 }

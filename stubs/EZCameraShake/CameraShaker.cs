@@ -2,63 +2,44 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-namespace EZCameraShake
+namespace EZCameraShake;
+
+public class CameraShaker : MonoBehaviour
 {
-    public class CameraShaker : MonoBehaviour
+    public static CameraShaker Instance;
+
+    readonly List<CameraShakeInstance> shakes = new();
+    Vector3 restPosition, restRotation;
+
+    void Awake() => Instance = this;
+
+    void Start() => (restPosition, restRotation) = (transform.localPosition, transform.localEulerAngles);
+
+    // Sustained: it fades in and holds until StartFadeOut.
+    public CameraShakeInstance StartShake(float magnitude, float roughness, float fadeInTime) =>
+        Add(new CameraShakeInstance(magnitude, roughness, fadeInTime, 0f, true));
+
+    public CameraShakeInstance ShakeOnce(float magnitude, float roughness, float fadeInTime, float fadeOutTime) =>
+        Add(new CameraShakeInstance(magnitude, roughness, fadeInTime, fadeOutTime, false));
+
+    CameraShakeInstance Add(CameraShakeInstance shake)
     {
-        public static CameraShaker Instance;
+        shakes.Add(shake);
+        return shake;
+    }
 
-        readonly List<CameraShakeInstance> shakes = new List<CameraShakeInstance>();
-        Vector3 restPosition;
-        Vector3 restRotation;
-
-        void Awake()
+    void Update()
+    {
+        Vector3 pos = Vector3.zero, rot = Vector3.zero;
+        for (int i = shakes.Count - 1; i >= 0; i--)
         {
-            Instance = this;
+            CameraShakeInstance s = shakes[i];
+            Vector3 a = s.Step(Time.deltaTime), p = s.PositionInfluence, r = s.RotationInfluence;
+            pos += new Vector3(a.x * p.x, a.y * p.y, a.z * p.z);
+            rot += new Vector3(a.x * r.x, a.y * r.y, a.z * r.z);
+            if (s.IsInactive && s.DeleteOnInactive) shakes.RemoveAt(i);
         }
-
-        void Start()
-        {
-            restPosition = transform.localPosition;
-            restRotation = transform.localEulerAngles;
-        }
-
-        // Sustained: it fades in and holds until StartFadeOut.
-        public CameraShakeInstance StartShake(float magnitude, float roughness, float fadeInTime)
-        {
-            return Add(new CameraShakeInstance(magnitude, roughness, fadeInTime, 0f, true));
-        }
-
-        public CameraShakeInstance ShakeOnce(float magnitude, float roughness, float fadeInTime, float fadeOutTime)
-        {
-            return Add(new CameraShakeInstance(magnitude, roughness, fadeInTime, fadeOutTime, false));
-        }
-
-        CameraShakeInstance Add(CameraShakeInstance shake)
-        {
-            shakes.Add(shake);
-            return shake;
-        }
-
-        void Update()
-        {
-            Vector3 pos = Vector3.zero;
-            Vector3 rot = Vector3.zero;
-            for (int i = shakes.Count - 1; i >= 0; i--)
-            {
-                CameraShakeInstance s = shakes[i];
-                Vector3 a = s.Step(Time.deltaTime);
-                Vector3 p = s.PositionInfluence;
-                Vector3 r = s.RotationInfluence;
-                pos += new Vector3(a.x * p.x, a.y * p.y, a.z * p.z);
-                rot += new Vector3(a.x * r.x, a.y * r.y, a.z * r.z);
-                if (s.IsInactive && s.DeleteOnInactive)
-                {
-                    shakes.RemoveAt(i);
-                }
-            }
-            transform.localPosition = restPosition + pos;
-            transform.localEulerAngles = restRotation + rot;
-        }
+        transform.localPosition = restPosition + pos;
+        transform.localEulerAngles = restRotation + rot;
     }
 }

@@ -9,23 +9,15 @@ public class F3DFXController : MonoBehaviour
     // Muzzles fired in turn; without any, the shots leave from this transform.
     public Transform[] sockets;
     // Seconds between shots, normal and low rate.
-    public float fireDelay = 0.1f;
-    public float lowRateDelay = 0.2f;
+    public float fireDelay = 0.1f, lowRateDelay = 0.2f;
 
     bool firing;
-    float delay;
-    float nextShot;
+    float delay, nextShot;
     int curSocket;
 
-    void Awake()
-    {
-        instance = this;
-    }
+    void Awake() => instance = this;
 
-    public void Fire()
-    {
-        Fire(false);
-    }
+    public void Fire() => Fire(false);
 
     public void Fire(bool lowRate)
     {
@@ -34,17 +26,11 @@ public class F3DFXController : MonoBehaviour
         nextShot = Time.time;
     }
 
-    public void Stop()
-    {
-        firing = false;
-    }
+    public void Stop() => firing = false;
 
     void Update()
     {
-        if (!firing || Time.time < nextShot)
-        {
-            return;
-        }
+        if (!firing || Time.time < nextShot) return;
         nextShot = Time.time + delay;
         Transform socket = transform;
         if (sockets != null && sockets.Length > 0)

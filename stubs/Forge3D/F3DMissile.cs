@@ -8,19 +8,14 @@ public class F3DMissile : MonoBehaviour
     public MissileType missileType;
     public Transform target;
     public float speed = 60f;
-    // Degrees per second.
-    public float turnRate = 120f;
+    public float turnRate = 120f; // degrees per second
     public float damage = 50f;
     public float lifeTime = 6f;
-    // All layers but UI (5).
-    public int layerMask = ~(1 << 5);
+    public int layerMask = ~(1 << 5); // all layers but UI (5)
 
     float age;
 
-    void OnEnable()
-    {
-        age = 0f;
-    }
+    void OnEnable() => age = 0f;
 
     void Update()
     {

@@ -7,7 +7,5 @@ public class F3DMissileLauncher : MonoBehaviour
     public F3DMissile.MissileType missileType;
     public Transform target;
 
-    protected virtual void Start()
-    {
-    }
+    protected virtual void Start() { }
 }

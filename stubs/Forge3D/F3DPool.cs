@@ -6,30 +6,16 @@ public class F3DPool : MonoBehaviour
 {
     public static F3DPool instance;
 
-    readonly Dictionary<Transform, List<Transform>> copies = new Dictionary<Transform, List<Transform>>();
+    readonly Dictionary<Transform, List<Transform>> copies = new();
 
-    void Awake()
-    {
-        instance = this;
-    }
+    void Awake() => instance = this;
 
-    public Transform Spawn(Transform prefab, Vector3 pos, Quaternion rot)
-    {
-        return Spawn(prefab, pos, rot, null);
-    }
+    public Transform Spawn(Transform prefab, Vector3 pos, Quaternion rot) => Spawn(prefab, pos, rot, null);
 
     public Transform Spawn(Transform prefab, Vector3 pos, Quaternion rot, Transform parent)
     {
-        if (prefab == null)
-        {
-            return null;
-        }
-        List<Transform> list;
-        if (!copies.TryGetValue(prefab, out list))
-        {
-            list = new List<Transform>();
-            copies[prefab] = list;
-        }
+        if (prefab == null) return null;
+        if (!copies.TryGetValue(prefab, out List<Transform> list)) copies[prefab] = list = new List<Transform>();
         list.RemoveAll(t => t == null);
 
         Transform copy = list.Find(t => !t.gameObject.activeSelf);
@@ -42,17 +28,13 @@ public class F3DPool : MonoBehaviour
         }
         // A reused copy gets its pose first, so its OnEnable sees it.
         copy.SetParent(parent, true);
-        copy.position = pos;
-        copy.rotation = rot;
+        (copy.position, copy.rotation) = (pos, rot);
         copy.gameObject.SetActive(true);
         return copy;
     }
 
     public void Despawn(Transform copy)
     {
-        if (copy != null)
-        {
-            copy.gameObject.SetActive(false);
-        }
+        if (copy != null) copy.gameObject.SetActive(false);
     }
 }

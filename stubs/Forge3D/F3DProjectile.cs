@@ -6,28 +6,19 @@ public class F3DProjectile : MonoBehaviour
     public float speed = 300f;
     public float damage = 10f;
     public float lifeTime = 2f;
-    // All layers but UI (5).
-    public int layerMask = ~(1 << 5);
+    public int layerMask = ~(1 << 5); // all layers but UI (5)
 
     float age;
 
-    void OnEnable()
-    {
-        age = 0f;
-    }
+    void OnEnable() => age = 0f;
 
-    void Update()
-    {
-        Fly(transform, speed, damage, layerMask, lifeTime, ref age);
-    }
+    void Update() => Fly(transform, speed, damage, layerMask, lifeTime, ref age);
 
-    // Moves a shot along its forward; on a hit it sends Impacto(damage) and returns to the pool,
-    // as it does when its lifetime is over. Shared with F3DMissile.
+    // Moves a shot forward (F3DMissile too): a hit gets Impacto(damage); a hit or old age despawns it.
     internal static void Fly(Transform shot, float speed, float damage, int mask, float lifeTime, ref float age)
     {
         float step = speed * Time.deltaTime;
-        RaycastHit hit;
-        if (Physics.Raycast(shot.position, shot.forward, out hit, step, mask))
+        if (Physics.Raycast(shot.position, shot.forward, out RaycastHit hit, step, mask))
         {
             hit.transform.SendMessageUpwards("Impacto", damage, SendMessageOptions.DontRequireReceiver);
             F3DPool.instance.Despawn(shot);
@@ -35,9 +26,6 @@ public class F3DProjectile : MonoBehaviour
         }
         shot.position += shot.forward * step;
         age += Time.deltaTime;
-        if (age >= lifeTime)
-        {
-            F3DPool.instance.Despawn(shot);
-        }
+        if (age >= lifeTime) F3DPool.instance.Despawn(shot);
     }
 }

@@ -14,13 +14,10 @@ public class F3DTime : MonoBehaviour
         public Action callback;
     }
 
-    readonly List<Timer> timers = new List<Timer>();
+    readonly List<Timer> timers = new();
     int nextId;
 
-    void Awake()
-    {
-        time = this;
-    }
+    void Awake() => time = this;
 
     public int AddTimer(float interval, Action callback)
     {
@@ -28,20 +25,14 @@ public class F3DTime : MonoBehaviour
         return nextId++;
     }
 
-    public void RemoveTimer(int id)
-    {
-        timers.RemoveAll(t => t.id == id);
-    }
+    public void RemoveTimer(int id) => timers.RemoveAll(t => t.id == id);
 
     void Update()
     {
         foreach (Timer t in timers.ToArray())
         {
             // Skip timers removed by an earlier callback, and drop those whose owner was destroyed.
-            if (!timers.Contains(t))
-            {
-                continue;
-            }
+            if (!timers.Contains(t)) continue;
             if (t.callback.Target is UnityEngine.Object owner && owner == null)
             {
                 timers.Remove(t);

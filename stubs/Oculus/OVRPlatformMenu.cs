@@ -6,16 +6,12 @@ public class OVRPlatformMenu : MonoBehaviour
     public enum eBackButtonAction { NONE, SHORT_PRESS, LONG_PRESS }
 
     const float longPressTime = 0.75f;
-    bool holding;
-    bool longSent;
+    bool holding, longSent;
     float heldFor;
 
     protected virtual void Update()
     {
-        if (HandleBackButtonState() == eBackButtonAction.LONG_PRESS)
-        {
-            ShowGlobalMenu();
-        }
+        if (HandleBackButtonState() == eBackButtonAction.LONG_PRESS) ShowGlobalMenu();
     }
 
     // Counts real (unscaled) time so that the pause's tiny time scale does not matter.
@@ -23,31 +19,20 @@ public class OVRPlatformMenu : MonoBehaviour
     {
         if (Input.GetKeyDown(KeyCode.Escape))
         {
-            holding = true;
-            longSent = false;
-            heldFor = 0f;
+            (holding, longSent, heldFor) = (true, false, 0f);
             return eBackButtonAction.NONE;
         }
-        if (!holding)
-        {
-            return eBackButtonAction.NONE;
-        }
+        if (!holding) return eBackButtonAction.NONE;
         if (Input.GetKey(KeyCode.Escape))
         {
             heldFor += Time.unscaledDeltaTime;
-            if (!longSent && heldFor >= longPressTime)
-            {
-                longSent = true;
-                return eBackButtonAction.LONG_PRESS;
-            }
-            return eBackButtonAction.NONE;
+            if (longSent || heldFor < longPressTime) return eBackButtonAction.NONE;
+            longSent = true;
+            return eBackButtonAction.LONG_PRESS;
         }
         holding = false;
         return longSent ? eBackButtonAction.NONE : eBackButtonAction.SHORT_PRESS;
     }
 
-    protected void ShowGlobalMenu()
-    {
-        Debug.Log("OVRPlatformMenu: the headset's platform menu opens.");
-    }
+    protected void ShowGlobalMenu() => Debug.Log("OVRPlatformMenu: the headset's platform menu opens.");
 }

@@ -1,26 +1,20 @@
 // Stand-in for Rewired: ReInput.players, which hands out one Player per id.
 using System.Collections.Generic;
 
-namespace Rewired
+namespace Rewired;
+
+public static class ReInput
 {
-    public static class ReInput
+    public static PlayerHelper players { get; } = new();
+
+    public class PlayerHelper
     {
-        public static PlayerHelper players { get; } = new PlayerHelper();
+        readonly Dictionary<int, Player> byId = new();
 
-        public class PlayerHelper
+        public Player GetPlayer(int playerId)
         {
-            readonly Dictionary<int, Player> byId = new Dictionary<int, Player>();
-
-            public Player GetPlayer(int playerId)
-            {
-                Player player;
-                if (!byId.TryGetValue(playerId, out player))
-                {
-                    player = new Player();
-                    byId[playerId] = player;
-                }
-                return player;
-            }
+            if (!byId.TryGetValue(playerId, out Player player)) byId[playerId] = player = new Player();
+            return player;
         }
     }
 }

@@ -1,6 +1,4 @@
 // Stand-in for Space for Unity: SU_AsteroidField (the type only).
 using UnityEngine;
 
-public class SU_AsteroidField : MonoBehaviour
-{
-}
+public class SU_AsteroidField : MonoBehaviour { }

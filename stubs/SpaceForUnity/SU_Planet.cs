@@ -3,13 +3,6 @@ using UnityEngine;
 
 public class SU_Planet : MonoBehaviour
 {
-    public void Activar()
-    {
-        GetComponent<Renderer>().enabled = true;
-    }
-
-    public void Desactivar()
-    {
-        GetComponent<Renderer>().enabled = false;
-    }
+    public void Activar() => GetComponent<Renderer>().enabled = true;
+    public void Desactivar() => GetComponent<Renderer>().enabled = false;
 }

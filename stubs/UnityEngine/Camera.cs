@@ -1,12 +1,10 @@
-// Stand-in for the Unity engine: Camera.
+// Stand-in for the Unity engine: Camera (renders nothing; a point of view).
 using System.Linq;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+public class Camera : Behaviour
 {
-    /// <summary>A camera renders nothing here; it is a point of view.</summary>
-    public class Camera : Behaviour
-    {
-        /// <summary>The first enabled camera on an active object tagged "MainCamera".</summary>
-        public static Camera main => FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera"));
-    }
+    // The first enabled camera on an active object tagged "MainCamera".
+    public static Camera main => FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera"));
 }

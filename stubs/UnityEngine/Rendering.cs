@@ -2,102 +2,82 @@
 using System;
 using System.Collections.Generic;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+// Named shader colours and floats; an unset one reads zero.
+public class Material : Object
 {
-    /// <summary>Named shader colours and floats; an unset one reads zero.</summary>
-    public class Material : Object
+    readonly Dictionary<string, Color> colors = new();
+    readonly Dictionary<string, float> floats = new();
+
+    public Material() { }
+
+    public Material(Material source)
     {
-        readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
-        readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-
-        public Material()
-        {
-        }
-
-        public Material(Material source)
-        {
-            colors = new Dictionary<string, Color>(source.colors);
-            floats = new Dictionary<string, float>(source.floats);
-        }
-
-        public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
-
-        public Color GetColor(string name) => colors.TryGetValue(name, out Color c) ? c : Color.clear;
-
-        public void SetColor(string name, Color value) => colors[name] = value;
-
-        public float GetFloat(string name) => floats.TryGetValue(name, out float f) ? f : 0f;
-
-        public void SetFloat(string name, float value) => floats[name] = value;
+        colors = new(source.colors);
+        floats = new(source.floats);
     }
 
-    public class Renderer : Component
-    {
-        public bool enabled = true;
-        Material m_Material;
-        [NonSerialized] bool instanced; // a copied renderer makes its own copy on first read
+    public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
+    public Color GetColor(string name) => colors.TryGetValue(name, out Color c) ? c : Color.clear;
+    public void SetColor(string name, Color value) => colors[name] = value;
+    public float GetFloat(string name) => floats.TryGetValue(name, out float f) ? f : 0f;
+    public void SetFloat(string name, float value) => floats[name] = value;
+}
 
-        public Material sharedMaterial
+public class Renderer : Component
+{
+    public bool enabled = true;
+    Material m_Material;
+    [NonSerialized] bool instanced; // a copied renderer makes its own copy on first read
+
+    public Material sharedMaterial
+    {
+        get => m_Material;
+        set => (m_Material, instanced) = (value, false);
+    }
+
+    // As Unity: the first read swaps in a copy of the shared material, for this renderer only.
+    public Material material
+    {
+        get
         {
-            get => m_Material;
-            set
+            if (!instanced)
             {
-                m_Material = value;
-                instanced = false;
+                m_Material = m_Material != null ? new Material(m_Material) : new Material();
+                instanced = true;
             }
+            return m_Material;
         }
-
-        /// <summary>As Unity: the first read swaps in a copy of the shared material, for this renderer only.</summary>
-        public Material material
-        {
-            get
-            {
-                if (!instanced)
-                {
-                    m_Material = m_Material != null ? new Material(m_Material) : new Material();
-                    instanced = true;
-                }
-                return m_Material;
-            }
-        }
-
-        /// <summary>A unit mesh: centred on the object, sized by its world scale.</summary>
-        public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
     }
 
-    public class MeshRenderer : Renderer
-    {
-    }
+    // A unit mesh: centred on the object, sized by its world scale.
+    public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
+}
 
-    public struct Bounds
-    {
-        public Vector3 center;
-        public Vector3 extents;
+public class MeshRenderer : Renderer { }
 
-        public Bounds(Vector3 center, Vector3 size)
-        {
-            this.center = center;
-            extents = size * 0.5f;
-        }
+public struct Bounds
+{
+    public Vector3 center, extents;
 
-        public Vector3 size => extents * 2f;
-    }
+    public Bounds(Vector3 center, Vector3 size) => (this.center, extents) = (center, size * 0.5f);
+}
 
-    public class Skybox : Behaviour
-    {
-        public Material material;
-    }
+public class Skybox : Behaviour
+{
+    public Material material;
+}
 
-    public static class RenderSettings
-    {
-        public static Material skybox;
-    }
+public static class RenderSettings
+{
+    public static Material skybox;
+}
 
-    /// <summary>No renderer here, so nothing to warm.</summary>
-    public class ShaderVariantCollection : Object
-    {
-        public bool isWarmedUp { get; private set; }
+public class ShaderVariantCollection : Object
+{
+    public bool isWarmedUp { get; private set; }
 
-        public void WarmUp() => isWarmedUp = true;
-    }
+    // No renderer here, so nothing to warm.
+    public void WarmUp() => isWarmedUp = true;
 }

@@ -1,17 +1,9 @@
 // Stand-in for the Unity engine: UnityEngine.VR head tracking.
-namespace UnityEngine.VR
-{
-    public enum VRNode
-    {
-        CenterEye
-    }
+namespace UnityEngine.VR;
 
-    public static class InputTracking
-    {
-        /// <summary>The head rotation the host sets.</summary>
-        public static Quaternion GetLocalRotation(VRNode node)
-        {
-            return EngineHost.HeadRotation;
-        }
-    }
+public enum VRNode { CenterEye }
+
+public static class InputTracking
+{
+    public static Quaternion GetLocalRotation(VRNode node) => EngineHost.HeadRotation;
 }
