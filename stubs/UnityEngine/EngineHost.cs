@@ -279,11 +279,13 @@ public static class EngineHost
             Run(c, c.EngineUpdate);
         }
 
-        // An asynchronous load takes about half a second, and holds at 0.9 until it may activate.
+        // An asynchronous load takes about half a second, and holds at 0.9 until it may activate,
+        // at the earliest a frame after it got there.
         foreach (AsyncOperation op in loads.ToArray())
         {
+            bool loaded = op.progress >= 0.9f;
             op.progress = Math.Min(0.9f, op.progress + FrameTime * 1.8f);
-            if (op.progress >= 0.9f && op.allowSceneActivation)
+            if (loaded && op.allowSceneActivation)
             {
                 op.progress = 1f;
                 op.isDone = true;
