@@ -129,7 +129,7 @@ public class SceneControl : MonoBehaviour {
 		planetas = currentSpaceScene.GetComponentsInChildren<SU_Planet>();
 		ActivarPlanetas();
 
-		Skybox skyboxComp =  (Skybox) currentSpaceScene.GetComponentInChildren<Skybox>();
+		Skybox skyboxComp =  (Skybox) currentSpaceScene.GetComponentInChildren<Skybox>(true);
 		Material skyboxMaterial = skyboxComp.material;
 		// Only the skybox material is used; the Skybox component is hidden so it does not render a
 		// second time.
