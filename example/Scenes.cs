@@ -1,0 +1,16 @@
+// The scenes of the build, by index, as the engine's build settings list them. Gear VR and demo
+// are options of the game scene, set as a build would set them.
+using UnityEngine;
+
+public static class Scenes
+{
+    public static bool GearVR;
+    public static bool Demo;
+
+    public static void Register()
+    {
+        EngineHost.RegisterScene(0, "loading", LoadingScene.Build);
+        EngineHost.RegisterScene(1, "menu", MenuScene.Build);
+        EngineHost.RegisterScene(2, "game", GameScene.Build);
+    }
+}
