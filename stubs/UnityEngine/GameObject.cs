@@ -19,6 +19,8 @@ public sealed class GameObject : Object
         this.name = name;
         Attach(new Transform());
         EngineHost.Register(this);
+        // Made while the game runs, it is live at once; a scene's objects go live when it is laid out.
+        live = !EngineHost.Suspended;
     }
 
     public Transform transform { get; private set; }
