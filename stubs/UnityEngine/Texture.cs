@@ -21,12 +21,6 @@ public class Texture2D : Object
     public int width { get; }
     public int height { get; }
 
-    public void SetPixel(int x, int y, Color color) => pixels[y * width + x] = color;
-    public Color GetPixel(int x, int y) => pixels[y * width + x];
-
-    // No graphics card to upload to.
-    public void Apply() { }
-
     // An 8-bit RGBA PNG of the pixels, top row first.
     public byte[] EncodeToPNG()
     {
