@@ -63,10 +63,11 @@ public class WaveTests : Escena
     }
 
     [Fact]
-    public void SpaceScenes_NoneRepeatsUntilAllFiveWereSeen()
+    public void SpaceScenes_NoneRepeatsUntilAllFiveWereSeen_ThenOneComesBack()
     {
         Cargar(2);
-        Assert.Equal(Enumerable.Range(0, 5), Oleadas(4).OrderBy(i => i));
+        Assert.Equal(Enumerable.Range(0, 5), Oleadas(5).Take(5).OrderBy(i => i));
+        Assert.Equal(6, Ola); // the pool's copy of a scene shown before, and its wave
     }
 
     [Fact]
