@@ -115,6 +115,5 @@ public sealed class GameObject : Object
         }
     }
 
-    public static GameObject FindGameObjectWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
-    public static GameObject[] FindGameObjectsWithTag(string tag) => EngineHost.Objects().Where(go => go.tag == tag && go.activeInHierarchy).ToArray();
+    public static GameObject FindGameObjectWithTag(string tag) => EngineHost.Objects().FirstOrDefault(go => go.tag == tag && go.activeInHierarchy);
 }

@@ -55,8 +55,7 @@ public class Rigidbody : Component
     public bool isKinematic;
     public Vector3 velocity;
     public Vector3 angularVelocity;
-    public float angularDrag = 0.05f;
-    public float maxAngularVelocity = 7f;
+    const float AngularDrag = 0.05f, MaxAngularVelocity = 7f; // Unity's defaults
 
     public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
 
@@ -70,7 +69,7 @@ public class Rigidbody : Component
             return;
         }
         transform.position += velocity * dt;
-        angularVelocity = Vector3.ClampMagnitude(angularVelocity * (1f - angularDrag * dt), maxAngularVelocity);
+        angularVelocity = Vector3.ClampMagnitude(angularVelocity * (1f - AngularDrag * dt), MaxAngularVelocity);
         float speed = angularVelocity.magnitude;
         if (speed > 0f)
         {

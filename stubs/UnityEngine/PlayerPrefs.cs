@@ -43,5 +43,5 @@ public static class PlayerPrefs
         Save();
     }
 
-    public static void Save() => File.WriteAllLines(FilePath, Values.Select(pair => pair.Key + "=" + pair.Value));
+    static void Save() => File.WriteAllLines(FilePath, Values.Select(pair => pair.Key + "=" + pair.Value));
 }
