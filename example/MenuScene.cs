@@ -60,13 +60,13 @@ public static class MenuScene
         canvas.Add<MenuMarket>(m =>
         {
             m.botonesMenu = new[] { main.gameObject, settings.gameObject, store };
-            m.mensajeVentana = Lay.Txt("Window", canvas.transform, "VR Space: The Last Mission");
+            m.mensajeVentana = Lay.Txt("Window", canvas.transform, "Store");
         });
 
         GameObject notice = Lay.Ui("Notice", canvas.transform, new Vector3(0f, -3f, 0f));
         Lay.Img("NoticeBack", notice.transform);
         Lay.Img("NoticeIcon", notice.transform);
-        Lay.Txt("NoticeText", notice.transform, "News on XDA");
+        Lay.Txt("NoticeText", notice.transform, "Notice");
         notice.Add<MessageXDA>();
 
         // The hangar crew: one walks between its points, one talks.

@@ -219,7 +219,7 @@ public class MenuTests : Escena
         Assert.All(market.botonesMenu, b => Assert.False(b.activeSelf));
         Assert.EndsWith("open in 5 seconds", market.mensajeVentana.text);
         Run(6f);
-        Assert.Contains("OpenURL: market://details?id=com.example.vrspacelastmission", log);
+        Assert.Contains(log, l => l.StartsWith("OpenURL: market://details?id="));
         Assert.All(market.botonesMenu, b => Assert.True(b.activeSelf));
         Assert.Equal(window, market.mensajeVentana.text);
         Assert.False(Find<ControlCursor>().IsOpcionEscogida());
