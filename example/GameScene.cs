@@ -125,7 +125,7 @@ public static class GameScene
         }
         GameObject tutorial = Lay.Img("Tutorial", tutorialCanvas.transform).gameObject;
         Lay.Img("TextFrame", tutorial.transform);
-        Text tutorialText = Lay.Txt("Text", tutorial.transform, "Welcome to your last mission, pilot.");
+        Text tutorialText = Lay.Txt("Text", tutorial.transform, "Welcome, pilot.");
 
         // Menus, hidden until Cabina shows one, 20 units ahead of the ship; no button straight ahead.
         ControlCursor cursor;
@@ -324,14 +324,11 @@ public static class GameScene
         return menu;
     }
 
-    /// <summary>A gaze button: a fill Image, the button's own Image under it, a sphere on the UI layer.</summary>
     static T Button<T>(GameObject menu, string name, Vector3 at, ControlCursor cursor, bool pause, System.Action<T> set = null) where T : MenuButton
     {
-        Image fill = Lay.Img(name + "Fill", menu.transform, at);
-        fill.fillAmount = 0f;
-        GameObject button = Lay.Img(name, fill.transform).gameObject;
-        button.layer = 5;
-        button.Sphere(2f);
-        return button.Add<T>(b => { b.controlCursor = cursor; b.usarEnPausa = pause; set?.Invoke(b); });
+        T b = Lay.Button<T>(name, menu.transform, at, 2f, cursor);
+        b.usarEnPausa = pause;
+        set?.Invoke(b);
+        return b;
     }
 }

@@ -63,6 +63,17 @@ public static class Lay
         return Ui(name, parent).Add<Text>(t => t.text = text);
     }
 
+    /// <summary>A gaze button: an empty fill Image, and under it the button's own Image, a sphere on the UI layer (5) and the script.</summary>
+    public static T Button<T>(string name, Transform parent, Vector3 at, float radius, ControlCursor cursor) where T : MenuButton
+    {
+        Image fill = Img(name + "Fill", parent, at);
+        fill.fillAmount = 0f;
+        GameObject button = Img(name, fill.transform).gameObject;
+        button.layer = 5;
+        button.Sphere(radius);
+        return button.Add<T>(b => b.controlCursor = cursor);
+    }
+
     /// <summary>A silent clip of the given length.</summary>
     public static AudioClip Clip(string name, float seconds)
     {

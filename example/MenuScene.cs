@@ -96,18 +96,10 @@ public static class MenuScene
         return Lay.Txt("OnOff", cont, "");
     }
 
-    /// <summary>A gaze button at (x, y) on its panel: the fill Image (its contBoton), and under it the button's own Image, a sphere on the UI layer and the script.</summary>
+    /// <summary>A gaze button at (x, y) on its panel; its fill Image is its contBoton.</summary>
     static void Button<T>(string name, Transform panel, float x, float y, ControlCursor cursor, Action<T, RectTransform> set = null) where T : MenuButton
     {
-        Image fill = Lay.Img(name, panel, new Vector3(x, y, 0f));
-        fill.fillAmount = 0f;
-        GameObject button = Lay.Img(name + "Button", fill.transform).gameObject;
-        button.layer = 5;
-        button.Sphere(0.25f);
-        button.Add<T>(b =>
-        {
-            b.controlCursor = cursor;
-            set?.Invoke(b, (RectTransform)fill.transform);
-        });
+        T b = Lay.Button<T>(name, panel, new Vector3(x, y, 0f), 0.25f, cursor);
+        set?.Invoke(b, (RectTransform)b.transform.parent);
     }
 }
