@@ -13,11 +13,15 @@ public static class MenuScene
     {
         ControlMenu control = Lay.Obj("ControlMenu").Add<ControlMenu>(c => c.isDemo = Scenes.Demo);
 
-        // The rig: head tracking turns the head; W and S walk it (debug).
-        GameObject rig = Lay.Obj("Cardboard");
-        rig.Add<Cardboard>();
+        // The rig: head tracking turns the head (in Gear VR the engine turns the camera, and there
+        // is no Cardboard); W and S walk it (debug).
+        GameObject rig = Lay.Obj("Rig");
         GameObject head = Lay.Obj("Head", rig.transform);
-        head.Add<CardboardHead>();
+        if (!Scenes.GearVR)
+        {
+            rig.Add<Cardboard>();
+            head.Add<CardboardHead>();
+        }
         rig.Add<DebugCaminar>(d => d.head = head.transform);
         GameObject cam = Lay.Obj("MainCamera", head.transform, default(Vector3), "MainCamera");
         cam.Add<Camera>();
@@ -34,9 +38,11 @@ public static class MenuScene
             m.loopAudio = new[] { 2, 1, 2 };
         });
 
+        // A world canvas: 100 canvas units a metre, the units the buttons' own shifts are in.
         GameObject canvas = Lay.Ui("Menu", null, new Vector3(0f, 0f, 4f));
-        ControlCursor cursor = Lay.Img("Cursor", canvas.transform).gameObject.Add<ControlCursor>(c => c.gearVR_mode = false);
-        control.demoImg = Lay.Img("Demo", canvas.transform, new Vector3(0f, 3f, 0f)).gameObject;
+        canvas.transform.localScale = Vector3.one * 0.01f;
+        ControlCursor cursor = Lay.Img("Cursor", canvas.transform).gameObject.Add<ControlCursor>(c => c.gearVR_mode = Scenes.GearVR);
+        control.demoImg = Lay.Img("Demo", canvas.transform, new Vector3(0f, 300f, 0f)).gameObject;
         control.demoImg.SetActive(false);
 
         // Main panel with the exit question.
@@ -49,7 +55,7 @@ public static class MenuScene
 
         // Settings panel with the VR-off question.
         Transform settings = Panel("Settings", canvas);
-        DetectaMando icon = Lay.Img("GamepadIcon", settings, new Vector3(-2f, -2f, 0f)).gameObject.Add<DetectaMando>();
+        DetectaMando icon = Lay.Img("GamepadIcon", settings, new Vector3(-200f, -200f, 0f)).gameObject.Add<DetectaMando>();
         Button<MenuButtonGamepad>("Gamepad", settings, -1f, -1f, cursor, (b, r) => { b.OnOff = OnOff(r); b.contBoton = r; b.iconoMando = icon; });
         Button<MenuButtonVR>("VR", settings, 0f, -1f, cursor, (b, r) => { b.OnOff = OnOff(r); b.contBoton = r.gameObject; });
         Button<MenuButtonYes>("VRYes", settings, 0f, -2f, cursor, (b, r) => b.opcion = MenuButtonYes.ConfirmarOpcion.DisableVR);
@@ -63,7 +69,7 @@ public static class MenuScene
             m.mensajeVentana = Lay.Txt("Window", canvas.transform, "Store");
         });
 
-        GameObject notice = Lay.Ui("Notice", canvas.transform, new Vector3(0f, -3f, 0f));
+        GameObject notice = Lay.Ui("Notice", canvas.transform, new Vector3(0f, -300f, 0f));
         Lay.Img("NoticeBack", notice.transform);
         Lay.Img("NoticeIcon", notice.transform);
         Lay.Txt("NoticeText", notice.transform, "Notice");
@@ -96,10 +102,10 @@ public static class MenuScene
         return Lay.Txt("OnOff", cont, "");
     }
 
-    /// <summary>A gaze button at (x, y) on its panel; its fill Image is its contBoton.</summary>
+    /// <summary>A gaze button at (x, y) metres on its panel; its fill Image is its contBoton.</summary>
     static void Button<T>(string name, Transform panel, float x, float y, ControlCursor cursor, Action<T, RectTransform> set = null) where T : MenuButton
     {
-        T b = Lay.Button<T>(name, panel, new Vector3(x, y, 0f), 0.25f, cursor);
+        T b = Lay.Button<T>(name, panel, new Vector3(x, y, 0f) * 100f, 25f, cursor);
         set?.Invoke(b, (RectTransform)b.transform.parent);
     }
 }

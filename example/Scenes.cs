@@ -1,5 +1,5 @@
 // The scenes of the build, by index, as the engine's build settings list them. Gear VR and demo
-// are options of the game scene, set as a build would set them.
+// are options of the build, set as a build would set them; Gear VR runs on the engine's own VR.
 using UnityEngine;
 
 public static class Scenes
@@ -9,6 +9,7 @@ public static class Scenes
 
     public static void Register()
     {
+        EngineHost.VRSupported = GearVR;
         EngineHost.RegisterScene(0, "loading", LoadingScene.Build);
         EngineHost.RegisterScene(1, "menu", MenuScene.Build);
         EngineHost.RegisterScene(2, "game", GameScene.Build);

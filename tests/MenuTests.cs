@@ -10,7 +10,7 @@ using Xunit;
 
 public class MenuTests : Escena
 {
-    static Transform Head => Find<CardboardHead>().transform;
+    static Transform Head => Camera.main.transform.parent;
 
     static T Boton<T>(Func<T, bool> cual = null) where T : MenuButton
     {
@@ -19,10 +19,11 @@ public class MenuTests : Escena
 
     static MenuButtonYes Yes(MenuButtonYes.ConfirmarOpcion opcion) => Boton<MenuButtonYes>(y => y.opcion == opcion);
 
-    /// <summary>Turns the head toward the button (straight ahead, at no button, for null), then runs.</summary>
+    /// <summary>Turns the head (in Gear VR the headset) toward the button (straight ahead, at no button, for null), then runs.</summary>
     static void Mirar(Component boton, float segundos = 1.6f)
     {
-        Head.rotation = boton == null ? Quaternion.identity : Quaternion.LookRotation(boton.transform.position - Head.position);
+        Quaternion q = boton == null ? Quaternion.identity : Quaternion.LookRotation(boton.transform.position - Head.position);
+        if (Scenes.GearVR) EngineHost.HeadRotation = q; else Head.rotation = q;
         Run(segundos);
     }
 
@@ -108,10 +109,12 @@ public class MenuTests : Escena
         Assert.False(Global.IsUsandoMando());
     }
 
-    [Fact]
-    public void Play_LocksTheMenu_FadesScreenAndMusic_LoadsTheGame()
+    [Theory, InlineData(false), InlineData(true)]
+    public void Play_LocksTheMenu_FadesScreenAndMusic_LoadsTheGame(bool gearVR)
     {
-        Cargar(1);
+        Cargar(1, gearVR: gearVR);
+        EngineHost.Step();
+        Assert.Equal(gearVR, Find<MenuButtonVR>() == null); // hidden in Gear VR
         MenuButtonPlay play = Boton<MenuButtonPlay>();
         MenuButtonSettings settings = Boton<MenuButtonSettings>();
         Mirar(play, 1.5f);

@@ -25,8 +25,9 @@ public class WaveTests : Escena
 
     static void Mirar<T>(GameObject menu, float s = 1.6f) where T : MenuButton
     {
-        Transform b = menu.GetComponentInChildren<T>().transform, h = Cab.isGearVR ? Cab.headGear : Cab.head;
-        h.rotation = Quaternion.LookRotation(b.position - h.position);
+        Transform b = menu.GetComponentInChildren<T>().transform, h = Camera.main.transform.parent;
+        Quaternion q = Quaternion.LookRotation(b.position - h.position);
+        if (Cab.isGearVR) EngineHost.HeadRotation = Quaternion.Inverse(h.rotation) * q; else h.rotation = q;
         Run(s);
     }
 

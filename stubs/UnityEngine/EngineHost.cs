@@ -16,6 +16,8 @@ public static class EngineHost
     public static Action<string> Log = Console.WriteLine;
     public static string DataPath = Path.Combine(Path.GetTempPath(), "engine-data");
     public static Quaternion HeadRotation = Quaternion.identity;
+    /// <summary>A build on the engine's own VR (Gear VR): the main camera turns with the tracked head, as in Unity.</summary>
+    public static bool VRSupported;
 
     public static bool QuitRequested { get; private set; }
     public static int SceneIndex { get; private set; } = -1;
@@ -78,6 +80,7 @@ public static class EngineHost
         Input.held.Clear();
         Input.previous.Clear();
         HeadRotation = Quaternion.identity;
+        VRSupported = false;
         QuitRequested = false;
         SceneIndex = -1;
         SceneName = null;
@@ -248,6 +251,10 @@ public static class EngineHost
         Time.realtimeSinceStartup += FrameTime;
         float dt = FrameTime * Time.timeScale;
         Time.time += dt;
+        if (VRSupported && Camera.main != null)
+        {
+            Camera.main.transform.localRotation = HeadRotation;
+        }
 
         MonoBehaviour[] starting;
         while ((starting = Live<MonoBehaviour>().Where(mb => !mb.started).ToArray()).Length > 0)
