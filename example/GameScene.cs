@@ -71,7 +71,7 @@ public static class GameScene
         GameObject player = Lay.Obj("Player", null, default(Vector3), "Player");
         Transform pt = player.transform;
         player.Sphere(3f);
-        player.Add<Rigidbody>(r => r.isKinematic = true);
+        player.Add<Rigidbody>(r => { r.isKinematic = true; r.angularDrag = 5f; }); // a released stick stops the turn within a second
         GameObject cockpit = Lay.Obj("Cockpit", pt);
         cockpit.Mesh(Color.white);
         GameObject tunnel = Lay.Obj("WarpTunnel", pt);

@@ -111,6 +111,13 @@ public class FlightTests : Escena
         Pad.SetButton(4, true);
         Run(1.1f);
         Assert.Equal(caza.transform, Find<F3DMissile>().target);
+        Pad.SetButton(4, false);
+        Run(3f);
+        Pad.SetButton(4, true);
+        EngineHost.Step();
+        Poner(caza, Vector3.right * 150f); // the lock is lost during the launch delay: the missile leaves unguided
+        Run(1.1f);
+        Assert.True(Object.FindObjectsOfType<F3DMissile>().Any(m => m.target == null) && atacar.controlMisilesUI.rockets[1].color.Equals(atacar.controlMisilesUI.rocketUsado));
         Pad.SetButton(2, true);
         Assert.InRange(Tiros("PlayerShot", 1f, Nave)[0], 8, 10);
         Pad.SetButton(2, false);
@@ -121,6 +128,12 @@ public class FlightTests : Escena
         var cabeza = Find<Cabina>().head;
         Assert.True(Nave.forward.x > 0.2f && Nave.forward.y < -0.2f && (Nave.rotation * Vector3.up).x > 0.1f);
         Assert.True(cabeza.position == Nave.position && cabeza.rotation.Equals(Nave.rotation));
+        Pad.SetAxis(0, 0f);
+        Pad.SetAxis(1, 0f);
+        Run(1f);
+        var rumbo = Nave.rotation;
+        Run(0.5f);
+        Assert.True(Quaternion.Angle(rumbo, Nave.rotation) < 1f); // a released stick stops the turn
     }
 
     [Fact]

@@ -39,8 +39,8 @@ public struct RaycastHit
     public float distance;
     public Collider collider;
 
-    /// <summary>The Rigidbody's transform where the collider has one, as in Unity.</summary>
-    public Transform transform => collider.attachedRigidbody != null ? collider.attachedRigidbody.transform : collider.transform;
+    /// <summary>The Rigidbody's transform where the collider has one, as in Unity; null where nothing was hit.</summary>
+    public Transform transform => collider == null ? null : collider.attachedRigidbody != null ? collider.attachedRigidbody.transform : collider.transform;
 }
 
 public class Collision
@@ -55,7 +55,8 @@ public class Rigidbody : Component
     public bool isKinematic;
     public Vector3 velocity;
     public Vector3 angularVelocity;
-    const float AngularDrag = 0.05f, MaxAngularVelocity = 7f; // Unity's defaults
+    public float angularDrag = 0.05f; // Unity's default
+    const float MaxAngularVelocity = 7f; // Unity's default
 
     public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
 
@@ -69,7 +70,7 @@ public class Rigidbody : Component
             return;
         }
         transform.position += velocity * dt;
-        angularVelocity = Vector3.ClampMagnitude(angularVelocity * (1f - AngularDrag * dt), MaxAngularVelocity);
+        angularVelocity = Vector3.ClampMagnitude(angularVelocity * (1f - angularDrag * dt), MaxAngularVelocity);
         float speed = angularVelocity.magnitude;
         if (speed > 0f)
         {
