@@ -1,8 +1,8 @@
-// Scene 1, the menu, laid out as its scene file would be: the Cardboard rig, a canvas 4 units ahead
-// whose buttons are picked by gaze (its centre left clear, so the menu idles until looked at), the
-// notice, the screen fade, the hangar crew and the music. The canvas is the store window
-// (MenuMarket), and the gaze cursor sits under it: the one ControlCursor that the buttons lock and
-// the store unlocks.
+// Scene 1, the menu, laid out as its scene file would be: the Cardboard rig (a plain head in Gear
+// VR), a canvas 4 units ahead whose buttons are picked by gaze (its centre left clear, so the menu
+// idles until looked at), the notice, the screen fade, the hangar crew and the music. The canvas is
+// the store window (MenuMarket), and the gaze cursor sits under it: the one ControlCursor that the
+// buttons lock and the store unlocks.
 using System;
 using UnityEngine;
 using UnityEngine.UI;
@@ -45,20 +45,26 @@ public static class MenuScene
         control.demoImg = Lay.Img("Demo", canvas.transform, new Vector3(0f, 300f, 0f)).gameObject;
         control.demoImg.SetActive(false);
 
-        // Main panel with the exit question.
-        Transform main = Panel("Main", canvas);
+        // One panel animator over both submenus: indiceMenu picks the submenu, menuConfirmar its question.
+        GameObject panel = Lay.Ui("Panel", canvas.transform);
+        panel.Add<Animator>();
+
+        // Main submenu with the exit question.
+        Transform main = Lay.Ui("Main", panel.transform).transform;
         Button<MenuButtonPlay>("Play", main, -1f, 1f, cursor, (b, r) => { b.musica = source; b.contBoton = r; });
         Button<MenuButtonSettings>("Settings", main, 0f, 1f, cursor, (b, r) => b.contBoton = r);
         Button<MenuButtonExit>("Exit", main, 1f, 1f, cursor, (b, r) => b.contBoton = r.gameObject);
         Button<MenuButtonYes>("ExitYes", main, 1f, 2f, cursor, (b, r) => b.opcion = MenuButtonYes.ConfirmarOpcion.SalirJuego);
         Button<MenuButtonCancel>("ExitCancel", main, 2f, 2f, cursor);
 
-        // Settings panel with the VR-off question.
-        Transform settings = Panel("Settings", canvas);
+        // Settings submenu with the VR-off question, and the way back.
+        Transform settings = Lay.Ui("Settings", panel.transform).transform;
+        Button<MenuButtonSettings>("Back", settings, -2f, -1f, cursor, (b, r) => { b.contBoton = r; b.indiceMenu = 0; b.modificarBoton = false; });
         DetectaMando icon = Lay.Img("GamepadIcon", settings, new Vector3(-200f, -200f, 0f)).gameObject.Add<DetectaMando>();
         Button<MenuButtonGamepad>("Gamepad", settings, -1f, -1f, cursor, (b, r) => { b.OnOff = OnOff(r); b.contBoton = r; b.iconoMando = icon; });
         Button<MenuButtonVR>("VR", settings, 0f, -1f, cursor, (b, r) => { b.OnOff = OnOff(r); b.contBoton = r.gameObject; });
         Button<MenuButtonYes>("VRYes", settings, 0f, -2f, cursor, (b, r) => b.opcion = MenuButtonYes.ConfirmarOpcion.DisableVR);
+        Button<MenuButtonCancel>("VRCancel", settings, 1f, -2f, cursor);
         Button<MenuButtonTutorial>("Tutorial", settings, 1f, -1f, cursor, (b, r) => { b.OnOff = OnOff(r); b.contBoton = r; });
 
         GameObject store = Lay.Ui("Store", canvas.transform);
@@ -88,13 +94,6 @@ public static class MenuScene
         GameObject talker = Lay.Obj("OperarioHablando", null, new Vector3(4f, -1.7f, 9f));
         talker.Add<Animator>();
         talker.Add<OperarioHablando>();
-    }
-
-    static Transform Panel(string name, GameObject canvas)
-    {
-        GameObject panel = Lay.Ui(name, canvas.transform);
-        panel.Add<Animator>();
-        return panel.transform;
     }
 
     static Text OnOff(Transform cont)

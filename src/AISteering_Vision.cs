@@ -98,7 +98,7 @@ public class AISteering_Vision : MonoBehaviour
         {
             // A vehicle at exactly this position gives a zero direction and a dot of 0. It passes
             // whenever the threshold is negative.
-            if (Vector3.Dot(vScript.vehicleForward, (gObject.transform.position - this.transform.position).normalized) > sinVisionAngle)
+            if (Vector3.Dot(GetComponent<AISteering_Vehicle>().vehicleForward, (gObject.transform.position - this.transform.position).normalized) > sinVisionAngle)
                 neighbourList.Add(vScript);
         }
     }

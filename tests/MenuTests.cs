@@ -128,12 +128,14 @@ public class MenuTests : Escena
     }
 
     [Fact]
-    public void Settings_SwitchesThePanelsSubmenu()
+    public void Settings_SwitchesThePanelsSubmenu_BackReturns()
     {
         Cargar(1);
-        MenuButtonSettings settings = Boton<MenuButtonSettings>();
-        Mirar(settings);
-        Assert.Equal(1, settings.GetComponentInParent<Animator>().GetInteger("indiceMenu"));
+        Animator panel = Boton<MenuButtonVR>().GetComponentInParent<Animator>();
+        Mirar(Boton<MenuButtonSettings>(s => s.indiceMenu == 1));
+        Assert.Equal(1, panel.GetInteger("indiceMenu"));
+        Mirar(Boton<MenuButtonSettings>(s => s.indiceMenu == 0));
+        Assert.Equal(0, panel.GetInteger("indiceMenu"));
     }
 
     [Fact]
@@ -153,7 +155,7 @@ public class MenuTests : Escena
     }
 
     [Fact]
-    public void VR_OffAsksAndYesTurnsItOff_OnIsDirect_CardboardFollows()
+    public void VR_OffAsks_CancelKeepsIt_YesTurnsItOff_OnIsDirect_CardboardFollows()
     {
         Cargar(1);
         MenuButtonVR vr = Boton<MenuButtonVR>();
@@ -161,7 +163,10 @@ public class MenuTests : Escena
         Cardboard cardboard = Find<Cardboard>();
         Mirar(vr);
         Assert.True(panel.GetBool("menuConfirmar"));
-        Assert.True(cardboard.VRModeEnabled);
+        Mirar(Boton<MenuButtonCancel>(c => c.name == "VRCancel"));
+        Assert.False(panel.GetBool("menuConfirmar"));
+        Assert.True(cardboard.VRModeEnabled && Global.IsUsandoVR());
+        Mirar(vr);
         Mirar(Yes(MenuButtonYes.ConfirmarOpcion.DisableVR));
         Assert.False(panel.GetBool("menuConfirmar"));
         Assert.Equal("OFF", vr.OnOff.text);

@@ -218,11 +218,9 @@ public class WaveTests : Escena
     static GameObject Obj(Vector3 at, int capa, bool en2D, bool nave = true)
     {
         var go = new GameObject("V") { layer = capa };
-        go.SetActive(false); // one left active never starts (stub fault)
         go.transform.position = at;
         go.AddComponent(en2D ? typeof(CircleCollider2D) : typeof(SphereCollider));
         go.AddComponent(nave ? typeof(AISteering_Vehicle) : typeof(Rigidbody));
-        go.SetActive(true);
         return go;
     }
 
@@ -233,12 +231,14 @@ public class WaveTests : Escena
         Vector3 a = Vector3.up * 5000f, b = a + Vector3.right * 1000f, z = Vector3.forward;
         var v3 = Obj(a, 9, false).AddComponent<AISteering_Vision>();
         (v3.use2D, v3.visionAngle, v3.visionDistance) = (false, 180f, 5f);
+        Quaternion vuelta = Quaternion.Euler(0f, 180f, 0f); // the seen vehicles face -z: the eye's own heading counts
         GameObject delante = Obj(a + z * 4f, 9, false);
-        Obj(a - z * 4f, 9, false);
+        delante.transform.rotation = Obj(a - z * 4f, 9, false).transform.rotation = vuelta;
         Obj(a + z * 20f, 9, false);
         Obj(a + z * 3f, 10, false);
         var v2 = Obj(b, 11, true).AddComponent<AISteering_Vision>();
         GameObject cerca = Obj(b + new Vector3(1f, 0f, 50f), 11, true);
+        cerca.transform.rotation = vuelta;
         Obj(b + Vector3.up * 10f, 11, true);
         Obj(b + Vector3.right, 11, true, false);
         Run(0.3f);
