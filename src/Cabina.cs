@@ -166,14 +166,14 @@ public class Cabina : MonoBehaviour {
 
 	private void OnInputGamepad() {
 		if (!isFiring) {
-			// Button 2 starts fire on press and stops it on release.
-			if (rwPlayer.GetButtonDown (2)) {
+			// Button 2 starts fire on press and stops it on release or death.
+			if (rwPlayer.GetButtonDown (2) && !isPlayerMuerto) {
 				isFiring = true;
 				F3DFXController.instance.Fire ();
 			}
 		} 
 
-		if (isFiring && rwPlayer.GetButtonUp (2)) {
+		if (isFiring && (rwPlayer.GetButtonUp (2) || isPlayerMuerto)) {
 			isFiring = false;
 			F3DFXController.instance.Stop ();
 		}

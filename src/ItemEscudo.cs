@@ -27,14 +27,16 @@ public class ItemEscudo : MonoBehaviour
         cabina = vidaPlayer.GetComponent<Cabina>();
     }
 
-    protected virtual void Start()
+    protected virtual void OnEnable()
     {
         cTransform = transform;
+        render.enabled = false;
+        activado = false;
         StartCoroutine(DelayActivar());
     }
 
     /// <summary>
-    /// The renderer and movement start disabled for a quarter second, so a freshly spawned item is
+    /// The renderer and movement start disabled for a quarter second on each spawn, so an item is
     /// not seen or collected on its spawn frame.
     /// </summary>
     protected IEnumerator DelayActivar()

@@ -134,6 +134,15 @@ public class FlightTests : Escena
         var rumbo = Nave.rotation;
         Run(0.5f);
         Assert.True(Quaternion.Angle(rumbo, Nave.rotation) < 1f); // a released stick stops the turn
+        Pad.SetButton(2, true);
+        EngineHost.Step();
+        Find<VidaPlayer>().Impacto(100f); // fire held through death, then pressed again, fires nothing
+        Assert.Equal(0, Tiros("PlayerShot", 0.5f, Nave)[0]);
+        Pad.SetButton(2, false);
+        EngineHost.Step();
+        Pad.SetButton(2, true);
+        Assert.Equal(0, Tiros("PlayerShot", 0.5f, Nave)[0]);
+        Pad.SetButton(2, false);
     }
 
     [Fact]
@@ -221,8 +230,10 @@ public class FlightTests : Escena
         Spawn(escudo, Z(10f));
         Run(1f);
         Assert.InRange(vida.vida, 75f, 90f);
-        Spawn(escudo, Z(10f));
+        var copia = Spawn(escudo, Z(10f));
         Spawn(escudo, Z(12f));
+        EngineHost.Step();
+        Assert.False(copia.GetComponent<MeshRenderer>().enabled); // a reused pickup waits again
         Run(1f);
         Assert.Equal(100f, vida.vida);
         vida.Impacto(100f);
