@@ -44,9 +44,8 @@ public class ControlMusica : MonoBehaviour {
 		yield return new WaitForSeconds(duracion);
 
 		while (audioSource.volume > 0f) {
-			// Lowers volume by 0.001 per frame, so from 0.365 the fade takes 365 frames, about 6 s
-			// at 60 fps.
-			audioSource.volume -= 0.001f;
+			// Lowers the volume to 0 in the 2 s left, at any frame rate.
+			audioSource.volume -= volumen * Time.deltaTime / 2f;
 			yield return null;
 		}
 		audioSource.Stop ();

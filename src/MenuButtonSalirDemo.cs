@@ -38,14 +38,12 @@ public class MenuButtonSalirDemo : MenuButton
             textosBtn[i].CrossFadeAlpha(0.0f, tiempoFade, false);
         }
 
-        // The quit waits 0.5 s regardless of tiempoFade, so with the default 1 s the fade is only
-        // half done when the app closes.
         StartCoroutine(DelayExit());
     }
 
     IEnumerator DelayExit()
     {
-        yield return new WaitForSeconds(0.5f);
+        yield return new WaitForSeconds(tiempoFade);
         Application.Quit();
     }
 }

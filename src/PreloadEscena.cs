@@ -61,8 +61,10 @@ public class PreloadEscena : MonoBehaviour
         }
         else
         {
-            // If activation is held back this yield does not finish, because isDone stays false.
-            yield return async;
+            while (async.isDone == false && async.progress < PRELOAD_COMPLETE)
+            {
+                yield return null;
+            }
         }
 
         if (loadShaders)

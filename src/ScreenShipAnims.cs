@@ -12,12 +12,14 @@ public class ScreenShipAnims : MonoBehaviour {
 	public Color colorFinWrap;
 
 	private Color origColorLuces;
+	private Color origColorWarp;
 	private GameObject parentWarping;
 
 	private void Start(){
 		// All panel lights return to the first light's colour, so they must share one starting
 		// colour.
 		origColorLuces = lucesPanel[0].color;
+		origColorWarp = warpingImg.color;
 	}
 
 	public void ModoWarping(){
@@ -67,6 +69,7 @@ public class ScreenShipAnims : MonoBehaviour {
 		warpingText.enabled = false;
 		vidaUI.gameObject.SetActive(true);
 		warpingImg.enabled=false;
+		warpingImg.color = origColorWarp;
 	}
 
 }

@@ -21,12 +21,7 @@ public class ShakeCustom : MonoBehaviour {
 	/// </summary>
 	void Start(){
 		if (startInicio) {
-			shake = CameraShaker.Instance.StartShake (magn, rough, fadeIn);
-			shake.DeleteOnInactive = false;
-			shake.ScaleMagnitude = magn;
-			shake.ScaleRoughness = rough;
-			shake.PositionInfluence = posInf;
-			shake.RotationInfluence = rotInf;
+			StartShake ();
 		}
         
 	}
@@ -52,6 +47,10 @@ public class ShakeCustom : MonoBehaviour {
 	public void StartShake(){
 		shake = CameraShaker.Instance.StartShake(magn, rough, fadeIn);
 		shake.DeleteOnInactive = false;
+		shake.ScaleMagnitude = magn;
+		shake.ScaleRoughness = rough;
+		shake.PositionInfluence = posInf;
+		shake.RotationInfluence = rotInf;
 	}
 
 	/// <summary>

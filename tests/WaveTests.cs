@@ -180,7 +180,7 @@ public class WaveTests : Escena
         Assert.Equal((3, 0), (Ola, Object.FindObjectsOfType<EnemigoIA>().Length));
         Mirar<MenuButtonSalirDemo>(Cab.canvasDemo);
         Assert.True(Alfa(Cab.canvasDemo.transform) < 1f && !EngineHost.QuitRequested);
-        Run(0.5f);
+        Run(1f);
         Assert.True(EngineHost.QuitRequested);
     }
 
