@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -19,9 +20,9 @@ public class SceneControl : MonoBehaviour {
 
 	private bool cambiarEscenaInicio;
 	private float tiempoWarp = 1.5f;
-	private System.Collections.Generic.List<InfoPlanetas> infoPlanetas = new System.Collections.Generic.List<InfoPlanetas>();
-	private System.Collections.Generic.List<int> currentScenes = new System.Collections.Generic.List<int>();
-	private System.Collections.Generic.List<int> currentScenesDemo = new System.Collections.Generic.List<int>();
+	private List<InfoPlanetas> infoPlanetas = new List<InfoPlanetas>();
+	private List<int> currentScenes = new List<int>();
+	private List<int> currentScenesDemo = new List<int>();
 	private Cabina cabina;
 	private Transform currentSpaceScene;
 	private Material matWarp;
@@ -79,8 +80,7 @@ public class SceneControl : MonoBehaviour {
 	}
 
 	void Start(){
-		Renderer rend =  (Renderer) warpTunnel.GetComponentInChildren<Renderer>();
-		matWarp = rend.material;
+		matWarp = warpTunnel.GetComponentInChildren<Renderer>().material;
 		CambioFondoEscena (false);
 		ResetWarp ();
 	}
@@ -129,11 +129,10 @@ public class SceneControl : MonoBehaviour {
 		planetas = currentSpaceScene.GetComponentsInChildren<SU_Planet>();
 		ActivarPlanetas();
 
-		Skybox skyboxComp =  (Skybox) currentSpaceScene.GetComponentInChildren<Skybox>(true);
-		Material skyboxMaterial = skyboxComp.material;
+		Skybox skyboxComp = currentSpaceScene.GetComponentInChildren<Skybox>(true);
 		// Only the skybox material is used; the Skybox component is hidden so it does not render a
 		// second time.
-		RenderSettings.skybox = skyboxMaterial;
+		RenderSettings.skybox = skyboxComp.material;
 		skyboxComp.gameObject.SetActive(false);
 	}
 
@@ -141,7 +140,7 @@ public class SceneControl : MonoBehaviour {
 		return isWarping;
 	}
 
-	public System.Collections.Generic.List<InfoPlanetas> GetInfoPlanetas(){
+	public List<InfoPlanetas> GetInfoPlanetas(){
 		return infoPlanetas;
 	}
 
