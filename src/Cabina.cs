@@ -193,9 +193,7 @@ public class Cabina : MonoBehaviour {
 
 			// Eases toward the head rotation. With dirFuerza 2 at 60 fps, each frame covers about
 			// 3% of the remaining angle.
-			Quaternion rot = Quaternion.Lerp (rigidBody.rotation, targetRotation, Time.deltaTime * dirFuerza);
-		
-			cTransform.rotation = rot;
+			cTransform.rotation = Quaternion.Lerp (rigidBody.rotation, targetRotation, Time.deltaTime * dirFuerza);
 		}
 	}
 

@@ -43,8 +43,7 @@ public class DestructorIA : EnemigoIA {
 		// Keeps spawning explosions at random points every 0.1 to 0.25 s until life reaches zero.
 		while (vidaNave.vida > 0f) {
 			int i = Random.Range (0, posExplosiones.Length);
-			int randomExplosion = 0;
-			F3DPool.instance.Spawn(prefabExplosiones[randomExplosion], posExplosiones[i].position, posExplosiones[i].rotation);
+			F3DPool.instance.Spawn(prefabExplosiones[0], posExplosiones[i].position, posExplosiones[i].rotation);
 			yield return new WaitForSeconds (Random.Range(0.1f, 0.25f));
 		}
 	}

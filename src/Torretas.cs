@@ -80,13 +80,12 @@ public class Torretas : EnemigoIA {
 	}
 
 	protected virtual Vector3 ApuntarPlayer(){
-		Vector3 relativoPlayer = target.position;
-		float yPlayer = relativoPlayer.y;
+		Vector3 puntoApuntado = target.position;
 		// The aim point's height is clamped to the turret's band, so turrets never aim beyond
 		// minAlturaDisparo below or maxAlturaDisparo above themselves.
-		relativoPlayer.y = Mathf.Clamp(yPlayer, cTransform.position.y-minAlturaDisparo, cTransform.position.y+maxAlturaDisparo);
+		puntoApuntado.y = Mathf.Clamp(puntoApuntado.y, cTransform.position.y-minAlturaDisparo, cTransform.position.y+maxAlturaDisparo);
 		
-		Vector3 relative = relativoPlayer - cTransform.position;
+		Vector3 relative = puntoApuntado - cTransform.position;
 		Quaternion rotation = Quaternion.LookRotation(relative);
 
 		// Slerp by deltaTime*delayRotacion turns the turret gradually; a larger value turns it
@@ -100,7 +99,7 @@ public class Torretas : EnemigoIA {
 			cTransform.localEulerAngles = localEulerAngles;
 		}
 		
-		return relativoPlayer;
+		return puntoApuntado;
 	}
 
 	protected bool ExisteObstaculo(){
@@ -139,15 +138,12 @@ public class Torretas : EnemigoIA {
 
 	protected override void Update()
 	{
-		Vector3 relativoPlayer = ApuntarPlayer();
+		Vector3 puntoApuntado = ApuntarPlayer();
 		
 		// Shooting is considered only while the line is clear and the reload time has passed.
 		if ( !ExisteObstaculo() && Time.time > tiempoRecarga) {
-			Vector3 relativoPlayer2 = relativoPlayer - cTransform.position;
-
-
 			bool isEnRango = IsEnRango();
-			if (!isDisparando && !sceneControl.IsWarping() && isEnRango && Vector3.Angle(relativoPlayer2, cTransform.forward) < 30){
+			if (!isDisparando && !sceneControl.IsWarping() && isEnRango && Vector3.Angle(puntoApuntado - cTransform.position, cTransform.forward) < 30){
 			    if (usarTimer) {
 					// With the timer, Dispara repeats every 0.5 s until Stop removes it; the
 					// direct call fires the first shot at once.
