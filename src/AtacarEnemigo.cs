@@ -51,7 +51,7 @@ public class AtacarEnemigo : MonoBehaviour {
 		if (!misilDisparado) {
 			// This raycast also stores the hit that DispararMisil later reads as the missile
 			// target.
-			if (Physics.Raycast (mirilla.position, mirilla.forward, out hit, Mathf.Infinity, 44040192)) {
+			if (Physics.Raycast (mirilla.position, mirilla.forward, out hit, Mathf.Infinity, (1 << 21) | (1 << 23) | (1 << 25))) {
 				if (!isFiring) {
 					isFiring = true;
 					F3DFXController.instance.Fire ();
@@ -113,7 +113,7 @@ public class AtacarEnemigo : MonoBehaviour {
 			} else if (Time.time > timeNoMisil) {
 				// With a gamepad the auto-fire path never runs, so the lock needs its own raycast.
 				// Under head control the lock depends on isFiring.
-				if ((isFiring || (cabina.usarMando && Physics.Raycast (mirilla.position, mirilla.forward, out hit, Mathf.Infinity, 10485760)))
+				if ((isFiring || (cabina.usarMando && Physics.Raycast (mirilla.position, mirilla.forward, out hit, Mathf.Infinity, (1 << 21) | (1 << 23))))
 					&& !vaciandoTarget && !delayDisparar) {
 					if (!misilDisparado) {
 						misilCrosshair.fillAmount += Time.deltaTime;
