@@ -12,7 +12,7 @@ public class MenuButton : MonoBehaviour
 
     protected Image imagenBtn;
 
-    float finalAlpha;
+    float finalAmount;
     float velocidad = 0.25f;
     bool isLerping;
     float timeStartedLerping;
@@ -37,7 +37,7 @@ public class MenuButton : MonoBehaviour
 
     public void OnCursorStay()
     {
-        finalAlpha = 1.0f;
+        finalAmount = 1.0f;
         // Fill takes about 1.4 s (1/0.7); draining takes about 0.27 s (1/3.65).
         velocidad = 0.7f;
         isLerping = true;
@@ -47,7 +47,7 @@ public class MenuButton : MonoBehaviour
 
     public void OnCursorExit()
     {
-        finalAlpha = 0.0f;
+        finalAmount = 0.0f;
         velocidad = 3.65f;
         isLerping = true;
         startAmount = imagenBtn.fillAmount;
@@ -76,12 +76,12 @@ public class MenuButton : MonoBehaviour
         {
             float timeSinceStarted = Time.time - timeStartedLerping;
             float percentageComplete = timeSinceStarted * velocidad * multPausa;
-            imagenBtn.fillAmount = Mathf.Lerp(startAmount, finalAlpha, percentageComplete);
+            imagenBtn.fillAmount = Mathf.Lerp(startAmount, finalAmount, percentageComplete);
 
             if (percentageComplete >= 1.0f)
             {
                 // Only a completed fill triggers the action; a completed drain just stops.
-                if (finalAlpha > 0.0f)
+                if (finalAmount > 0.0f)
                 {
                     AccionBoton();
                 }
