@@ -167,7 +167,7 @@ public class Tutorial : MonoBehaviour {
 		}
 
 		yield return StartCoroutine(CambiarTexto (tiempoFade, mensajes[1]));
-		yield return new WaitForSeconds(0.5f);
+		yield return new WaitForSeconds(tiempoFade);
 		yield return StartCoroutine(FadeFlecha (flechaIzq, tiempoFade, rectPanelPuntos, textPanelPuntos));
 
 		yield return new WaitForSeconds(6);
