@@ -1,4 +1,5 @@
-// Jobs 23-30 through scene 2 as the start joins it, with the host's input.
+// Scene 2 as the start joins it, with the host's input: waves and warp, tutorial, pause, game over,
+// demo, black holes, camera shake and steering.
 using System;
 using System.IO;
 using System.Linq;
